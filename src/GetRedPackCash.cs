@@ -1,0 +1,142 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GetRedPackCash : MonoBehaviour
+{
+	public Text lbDoubleCash;
+    public GameObject btnClose;
+    public GameObject basicTips;
+	public GameObject HandTips;
+
+    private float addCashNum;
+    private float addDoubleCashNum;
+
+    private OpenRedPackWindowData _ORPWD;
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+    public void OnEnable()
+    {
+        if(braleTecCommonData.myOpenRedPackWindowData.Count==0)
+        {
+            closeMenu();
+            return;
+        }
+
+        _ORPWD = braleTecCommonData.myOpenRedPackWindowData[0];
+        braleTecCommonData.myOpenRedPackWindowData.RemoveAt(0);
+
+        if (_ORPWD.isDouble)
+        {
+            addCashNum = braleTecData.saveLineCash(braleTecData.calculationCash());
+            addDoubleCashNum = braleTecData.getCashPower() * addCashNum;
+        }
+        else
+        {
+            addDoubleCashNum = braleTecData.saveLineCash(braleTecCommonData.popoCash);
+        }
+
+
+        lbDoubleCash.text = addDoubleCashNum + "元";
+
+        btnClose.gameObject.SetActive(false);
+        HandTips.SetActive(false);
+
+        Invoke("ShowbtnClose", 3);
+    }
+
+    void ShowbtnClose()
+    {
+        btnClose.gameObject.SetActive(true);
+    }
+
+    public void OnAnimationFinished()
+    {
+        HandTips.SetActive(true);
+    }
+
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public void baseGetCash()
+    {
+        BraleTecADData.showCloseAD();
+
+        closeMenu();
+    }
+
+    public void doubleGetCash()
+    {
+        if (AsMgr.ins)
+        {
+            AsMgr.ins.statisticalYMEvents("video_fallhongbao_click", "1");
+            braleTecCommonData.video_Type = "fallhongbao";
+            braleTecCommonData.video_Type_cn = "掉落红包";
+            braleTecCommonData.isShowFullVideo = BraleTecADData.isOpenFullVideo(1);
+            AsMgr.ins.showVideoAd(delegate
+            {
+                if (AsMgr.ins)
+                {
+                    AsMgr.ins.statisticalYMEvents("video_fallhongbao_success", "1");
+                }
+
+                if (_ORPWD.name == "领红包")
+                {
+                    braleTecDayMissonData.addDay_MissonData("linghongbao");
+
+                    braleTecCommonData.popoCash = 0;
+
+                    braleTecQuickRedPackData.userQuickRedPackTime();
+                }
+                else if (_ORPWD.name == "泡泡红包")
+                {
+                    braleTecData.addPopoRedPack(-1);
+                    braleTecCommonData.popoCash = 0;
+                }
+                addCash(addDoubleCashNum);
+                this.gameObject.SetActive(false);
+            });
+        }
+    }
+
+    private void addCash(float num)
+    {
+        braleTecData.addCash(num);
+
+
+        walletData newWalletData = new walletData();
+        newWalletData.cashNum = num;
+        newWalletData.type = _ORPWD.name;
+        System.DateTime aDate = System.DateTime.Now;
+        aDate = aDate.ToLocalTime();
+        newWalletData.DataTime = aDate.ToString();
+        braleTecWalletData.addWalletData(newWalletData);
+
+        braleTecCommonData.interactiveWalletData = newWalletData;
+
+        MenuManager.Instance.cashWindow.SetActive(true);
+    }
+
+    private void closeMenu()
+    {
+        this.gameObject.SetActive(false);
+        if (braleTecCommonData.myOpenRedPackWindowData.Count > 0)
+        {
+            MenuManager.Instance.redPackCashWindow.SetActive(true);
+        }
+        else if (braleTecCommonData.gameType == "pass")
+        {
+            GameEvent.Instance.ShowWin();
+        }
+        else if (braleTecCommonData.gameType == "Fail")
+        {
+            GameEvent.Instance.ShowFail();
+        }
+    }
+}

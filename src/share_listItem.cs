@@ -1,0 +1,117 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Networking;
+
+/// <summary>
+/// One row in the invite and news lists, showing a friend's head, name and invite state.
+/// </summary>
+public class share_listItem : MonoBehaviour
+{
+    public Image ImgHeadurl;
+    public Text lbName;
+    public GameObject loginBox;
+    public GameObject SuccessBox;
+    public void setData(invitationData data )
+    {
+        // Both boxes are hidden first so a reused row keeps no state from its previous data.
+        loginBox.SetActive(false);
+        SuccessBox.SetActive(false);
+        lbName.text = data.nickname;
+        switch(data.status)
+        {
+            // Status 0 shows the default head and a placeholder name. Status 1 shows loginBox, and
+            // status 2 shows SuccessBox. Any other status shows only the nickname, with the head
+            // left as it was.
+            case 0:
+                ImgHeadurl.sprite = Resources.Load("png/Share/hearIcon", typeof(Sprite)) as Sprite;
+                lbName.text = "未授权用户";
+                break;
+            case 1:
+                SetImgHead(data.headurl);
+                loginBox.SetActive(true);
+                break;
+            case 2:
+                SetImgHead(data.headurl);
+                SuccessBox.SetActive(true);
+                break;
+        }
+    }
+    void SetImgHead(string url)
+    {
+        // An empty URL leaves the current head sprite in place.
+        if(url != "")
+        {
+            GetImage(ImgHeadurl, url);
+        }
+        
+    }
+
+    /// <summary>
+    /// 通过一个图片url给Image设置Sprite
+    /// UnityWebRequest获取一个Texture
+    /// Texture转Sprite
+    /// </summary>
+    /// <param name="ImageSprite">Sprite的Image</param>
+    /// <param name="url">图片url</param>
+    public void GetImage(Image ImageSprite, string url)
+    { 
+        // Cache files are named by the MD5 of the URL.
+        string md5 = NetMgr.GetMD5(url);
+
+        if (System.IO.File.Exists(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + md5 + ",png"))
+        {
+
+            Sprite tmpImageSprite = Resources.Load("png/DownloadPng/" + md5, typeof(Sprite)) as Sprite;
+            ImageSprite.sprite = tmpImageSprite;
+        }
+        else
+        {
+
+            StartCoroutine(DownloadImage(ImageSprite, url));
+        }
+    }
+
+    IEnumerator DownloadImage(Image ImgHeadurl, string url)
+    {
+        UnityWebRequest www = UnityWebRequest.Get(url);
+        // true keeps the texture readable, which EncodeToPNG needs when saving.
+        DownloadHandlerTexture downloadTexture = new DownloadHandlerTexture(true);
+        www.downloadHandler = downloadTexture;
+        yield return www.SendWebRequest();
+        Texture2D tex2d = null;
+        // On failure the row keeps whatever head sprite it had.
+        if (!www.isNetworkError && !www.isHttpError)
+        {
+            tex2d = downloadTexture.texture;
+            Sprite ImgSprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0, 0));
+            ImgHeadurl.sprite = ImgSprite;
+
+            //本地生成对应的 图片
+
+
+
+            string textName = NetMgr.GetMD5(url) + ".png";
+             SaveTextureToFile(tex2d, textName);  //Changed to Save to File
+        }
+    }
+    /// <summary>
+    /// url here is the file name. FileMode.Create overwrites an existing file.
+    /// </summary>
+    private void SaveTextureToFile(Texture2D texture, string url)
+    {
+
+        byte[] bytes = texture.EncodeToPNG();
+        string path = Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/";
+        if (!System.IO.Directory.Exists(path))
+        {
+            System.IO.Directory.CreateDirectory(path);
+        }
+        System.IO.FileStream file = System.IO.File.Open(path + url, System.IO.FileMode.Create);
+        System.IO.BinaryWriter binary = new System.IO.BinaryWriter(file);
+        binary.Write(bytes);
+        file.Close();
+
+    }
+}
