@@ -11,12 +11,13 @@ using UnityEngine.Networking;
 using SimpleJson;
 using System.Security.Cryptography;
 
+public delegate void CallBack();
 public delegate void CallBack<T>(T t);
 
 public class NetMgr : MonoBehaviour
 {
     public static NetMgr ins;
-    private static string NET_URL = "http://game-proxy.example:81/api/game/";
+    private static string NET_URL = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://game-proxy.example:81/api/game/";
 
     private static HttpWebRequest request;
     private static Stream reqstream;
@@ -95,7 +96,7 @@ public class NetMgr : MonoBehaviour
     //上传访问信息
     public static void gamePush(CallBack<string> cb)
     {
-        string url = "https://push-service.example/server/public/push/data";
+        string url = Environment.GetEnvironmentVariable("GAME_PUSH_URL") ?? "https://push-service.example/server/public/push/data";
         JsonObject jo = new JsonObject()
         {
             {"game", braleTecCommonData.gameId},

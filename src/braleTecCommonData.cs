@@ -68,6 +68,12 @@ public class braleTecCommonData
 
     public static string BaiscSetting_dataUrl = "braleTec_QMPPL_BaiscSettingData";
 
+    public enum TakeType
+    {
+        queqian = 4,
+        qupinshiqu = 5
+    }
+
     /// <summary>
     /// Writes only when no record exists, so the first-play date is never overwritten.
     /// </summary>

@@ -1,0 +1,9 @@
+/// <summary>
+/// 关卡星星进度存取
+/// </summary>
+public interface IMapProgressManager
+{
+    int LoadLevelStarsCount(int level);
+    void SaveLevelStarsCount(int level, int starsCount);
+    void ClearLevelProgress(int level);
+}
