@@ -52,41 +52,51 @@ public static partial class GameScene
 
         GameObject canvas = Kit.Go("Canvas", null, false);
         BuildUserInfo(canvas.transform);
+        menu.commonTipsWindow = Kit.Child<commonTipsWindow>("commonTipsWindow", canvas.transform);
+        menu.cashWindow = BuildCashWindow(canvas.transform);
         menu.Loading = Kit.Go("Loading", canvas.transform, false);
         menu.MenuPurchased = Kit.Go("MenuPurchased", canvas.transform, false);
         for (int i = 0; i < 6; i++)
         {
             menu.rewardWindows.Add(Kit.Go("Reward" + i, canvas.transform, false));
         }
-        menu.commonTipsWindow = Kit.Child<commonTipsWindow>("commonTipsWindow", canvas.transform);
+        // The windows the areas below fill with their components, closed at start.
+        menu.ClickRewardWindow = Kit.Go("ClickRewardWindow", canvas.transform, false);
+        menu.NewPlayerGift = Kit.Go("NewPlayerGift", canvas.transform, false);
+        menu.WalletWindow = Kit.Go("WalletWindow", canvas.transform, false);
+        menu.authorizationWindow = Kit.Go("authorizationWindow", canvas.transform, false);
+        menu.miniWalletWindow = Kit.Go("miniWalletWindow", canvas.transform, false);
+        menu.redPackCashWindow = Kit.Go("redPackCashWindow", canvas.transform, false);
+        menu.signinWindow = Kit.Go("signinWindow", canvas.transform, false);
+        menu.turnTableWindow = Kit.Go("turnTableWindow", canvas.transform, false);
+        menu.walletDataWindow = Kit.Go("walletDataWindow", canvas.transform, false);
+        menu.walletExplainWindow = Kit.Go("walletExplainWindow", canvas.transform, false);
+        menu.walletVideoTipsWindow = Kit.Go("walletVideoTipsWindow", canvas.transform, false);
         gameEvent.MenuComplete = Kit.Go("MenuComplete", canvas.transform, false);
         gameEvent.MenuFailed = Kit.Go("MenuFailed", canvas.transform, false);
         gameEvent.MenuFailed.AddComponent<MenuFailed>();
-        menu.cashWindow = BuildCashWindow(canvas.transform);
-
-        AddRedPackWindows(canvas.transform, menu, gameEvent);
-        AddSigninWindows(canvas.transform, menu);
-        AddWalletWindows(canvas.transform, menu);
-        AddGuide(canvas.transform, menu);
-        AddWorkCanvas(menu);
-        AddShareCanvas(menu);
 
         foreach (GameObject root in new[] { manager, sound, music, canvas })
         {
             root.SetActive(true);
         }
-        AddedRoots();
+
+        // Each area fills its windows (still closed) and builds its own objects, filling an
+        // object before it is made active, as a scene file holds it.
+        AddPanelAndGuide(canvas.transform, menu);
+        AddRedPackWindows(canvas.transform, menu, gameEvent);
+        AddSigninAndTasks(canvas.transform, menu);
+        AddWalletWindows(canvas.transform, menu);
+        AddWorkCanvas(menu);
+        AddShareCanvas(menu);
     }
 
+    static partial void AddPanelAndGuide(Transform canvas, MenuManager menu);
     static partial void AddRedPackWindows(Transform canvas, MenuManager menu, GameEvent gameEvent);
-    static partial void AddSigninWindows(Transform canvas, MenuManager menu);
+    static partial void AddSigninAndTasks(Transform canvas, MenuManager menu);
     static partial void AddWalletWindows(Transform canvas, MenuManager menu);
-    static partial void AddGuide(Transform canvas, MenuManager menu);
     static partial void AddWorkCanvas(MenuManager menu);
     static partial void AddShareCanvas(MenuManager menu);
-    /// <summary>Activates the roots an area built beside the canvas, once the managers are awake.</summary>
-    static partial void AddedRoots();
-    static partial void RegisterAreaPrefabs();
 
     /// <summary>The main panel: balance, level, nickname, head, red dots and the bottom buttons.</summary>
     static void BuildUserInfo(Transform canvas)
@@ -146,6 +156,5 @@ public static partial class GameScene
         GameObject redPack = Engine.NewPrefab("Prefabs/redPackAni");
         redPack.AddComponent<redPackShowAni>();
         Kit.Image("backImg", redPack.transform);
-        RegisterAreaPrefabs();
     }
 }
