@@ -141,6 +141,11 @@ namespace UnityEngine
             {
                 return mapped;
             }
+            if (value is Events.UnityEvent)
+            {
+                // A copy has its own event: listeners added with AddListener are not copied.
+                return new Events.UnityEvent();
+            }
             if (value is IList && !(value is string))
             {
                 IList list = (IList)value;
