@@ -25,9 +25,10 @@ public class CanvasShareMgr : MonoBehaviour
     void Start()
     {
          // All four panels start hidden and open only through the Show methods or a server reply.
+         // NetMgr.post answers at once, so OnEnable's reply has come before Start: news it opened stays open.
          MainWindow.SetActive(false);
         listWindow.SetActive(false);
-        newsWindow.SetActive(false);
+        newsWindow.SetActive(isShowNewsWindow);
         neiDaoWindow.SetActive(false);
     }
     private void OnEnable()

@@ -104,6 +104,7 @@ public class braleTecShareData : MonoBehaviour
 
         if(tmpShowList.Count>0)
         {
+            writeUserData();
             return true;
         }
 
