@@ -24,9 +24,9 @@ public class NewPlayerGift : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Clamp the stored mission day to the last day button so the index never runs past
-        // btnDayList.
-        day = braleTecData.getMissonDay();
+        // getMissonDay counts the days played from 1; day is today's zero-based index, clamped to
+        // the last day button so the index never runs past btnDayList.
+        day = braleTecData.getMissonDay() - 1;
         if (day > btnDayList.Count-1)
         {
             day = btnDayList.Count - 1;
@@ -96,7 +96,7 @@ public class NewPlayerGift : MonoBehaviour
         // The strip is moved before the unlock check, so arrowing into a locked day still scrolls
         // even though the selection stays put.
         resetDayLinePos(switchDay);
-        if (switchDay > braleTecData.getMissonDay())
+        if (switchDay > braleTecData.getMissonDay() - 1)
         {
             return;
         }
@@ -110,7 +110,7 @@ public class NewPlayerGift : MonoBehaviour
 
     void switchDayMissonData(int dayID)
     {
-        if (dayID > braleTecData.getMissonDay())
+        if (dayID > braleTecData.getMissonDay() - 1)
         {
             MenuManager.Instance.ShowCommonNews("活动未开始");
 

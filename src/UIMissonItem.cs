@@ -162,8 +162,8 @@ public class UIMissonItem : MonoBehaviour
 
     public void toVideo()
     {
-        // Actions are allowed only for tasks whose day is later than the current mission day.
-        if (braleTecData.getMissonDay() + 1 > itemData.day)
+        // Actions are allowed only for tasks of today or later; both days count from 1.
+        if (braleTecData.getMissonDay() > itemData.day)
         {
             MenuManager.Instance.ShowCommonNews("活动已过期");
             return;
@@ -182,7 +182,7 @@ public class UIMissonItem : MonoBehaviour
 
     public void toPass()
     {
-        if (braleTecData.getMissonDay() + 1 > itemData.day)
+        if (braleTecData.getMissonDay() > itemData.day)
         {
             MenuManager.Instance.ShowCommonNews("活动已过期");
             return;
@@ -192,7 +192,7 @@ public class UIMissonItem : MonoBehaviour
 
     public void toShare()
     {
-        if (braleTecData.getMissonDay() + 1 > itemData.day)
+        if (braleTecData.getMissonDay() > itemData.day)
         {
             MenuManager.Instance.ShowCommonNews("活动已过期");
             return;
@@ -202,7 +202,7 @@ public class UIMissonItem : MonoBehaviour
 
     public void toFisish()
     {
-        if (braleTecData.getMissonDay() + 1 > itemData.day)
+        if (braleTecData.getMissonDay() > itemData.day)
         {
             MenuManager.Instance.ShowCommonNews("活动已过期");
             return;

@@ -17,7 +17,7 @@ public class braleTecDayMissonData : MonoBehaviour
         }
         else
         {
-            myDayMissonDataList = new List<Day_MissonData>();
+            myDayMissonDataList = new List<Day_MissonData> { new Day_MissonData() };
             writeDay_MissonDatas();
         }
 
