@@ -27,14 +27,15 @@ public class QuickWalletTipsItem_NextDay : MonoBehaviour
 
     private void OnEnable()
     {
-        // The first tip shows only for a logged-in user past mission day 0.
+        // The first tip shows only for a logged-in user from the second day played (getMissonDay
+        // counts from 1).
         if (!braleTecData.checkHaveLogin())
         {
             misson1.SetActive(false);
         }
         else
         {
-            if (braleTecData.getMissonDay() == 0)
+            if (braleTecData.getMissonDay() == 1)
             {
                 misson1.SetActive(false);
             }

@@ -277,4 +277,105 @@ public class SigninTasksTests : GameTest
         Assert.Equal("活动已过期", LastNews());
         Assert.True(Menu.NewPlayerGift.activeSelf);
     }
+
+    /// <summary>Meets every task of the day (levels and stars on the map, videos through the task, the
+    /// other counters as the wheel, welfare, red pack and level windows add them) and claims them.</summary>
+    static void CompleteAndClaim(int day, int claims)
+    {
+        for (int level = 1; level <= 3 * day; level++)
+        {
+            new PlayerPrefsMapProgressManager().SaveLevelStarsCount(level, 2);
+        }
+        foreach (string type in new[] { "zuanpan", "fuli", "linghongbao", "tiaozhan" })
+        {
+            for (int i = 0; i < 3 * day; i++)
+            {
+                braleTecDayMissonData.addDay_MissonData(type);
+            }
+        }
+        UIUserInfo._ins.gotoNewPalyerWindow();
+        Engine.Step();
+        for (int i = 0; i < 3 * day; i++)
+        {
+            Row("观看").toVideo();
+            Engine.StepSeconds(1);
+        }
+        foreach (UIMissonItem row in Gift.MissonView_Contect.GetComponentsInChildren<UIMissonItem>().Take(claims))
+        {
+            Assert.True(row.btnGetMisson.gameObject.activeSelf);
+            row.toReceive();
+        }
+        Engine.Step();
+    }
+
+    [Fact]
+    public void ClaimedTasksFillTheWithdrawalProgressAndUnlockItsTiers()
+    {
+        StartGame();
+        CompleteAndClaim(1, 7);
+        Assert.Equal("提现进度：35", Gift.lbProgress.text);
+        Assert.Equal(0.38f, Gift.missonProgress.fillAmount, 4);
+        Assert.Equal(1, braleTecData.getMissonPass(1));
+        Assert.Equal(0, braleTecData.getMissonPass(2));
+        Reopen(Tip<QuickWalletTipsItem>("QuickWalletTipsItem1").gameObject);
+        Assert.Equal("提现进度 35/35", Tip<QuickWalletTipsItem>("QuickWalletTipsItem1").lbTips.text);
+
+        PlayOnDay(1);
+        CompleteAndClaim(2, 7);
+        Assert.Equal(35f / 65 * 0.56f + 0.38f, Gift.missonProgress.fillAmount, 4);
+        PlayOnDay(2);
+        CompleteAndClaim(3, 6);
+        Assert.Equal("提现进度：100", Gift.lbProgress.text);
+        Assert.Equal(0.94f, Gift.missonProgress.fillAmount, 4);
+        Assert.Equal(1, braleTecData.getMissonPass(2));
+        Reopen(Tip<QuickWalletTipsItem>("QuickWalletTipsItem2").gameObject);
+        Assert.Equal("提现进度 100/100", Tip<QuickWalletTipsItem>("QuickWalletTipsItem2").lbTips.text);
+    }
+
+    [Fact]
+    public void WithdrawalTipsShowProgressNextDayLevelGateAndWorkAmount()
+    {
+        StartGame();
+        Assert.Equal("提现进度 0/35", Tip<QuickWalletTipsItem>("QuickWalletTipsItem1").lbTips.text);
+        Assert.Equal("提现进度 0/100", Tip<QuickWalletTipsItem>("QuickWalletTipsItem2").lbTips.text);
+        Tip<QuickWalletTipsItem>("QuickWalletTipsItem1").gotoMissonWindow();
+        Assert.True(Menu.NewPlayerGift.activeSelf);
+
+        QuickWalletTipsItem_NextDay next = Tip<QuickWalletTipsItem_NextDay>("QuickWalletTipsItem_NextDay");
+        Assert.False(next.misson1.activeSelf);
+        Assert.True(next.misson2.activeSelf);
+        next.gotoOpenNotice();
+        Assert.Contains("openNotice(0)", PlatformStandIn.Calls);
+        AsMgr.ins.OnWX_login();
+        Engine.Step();
+        Reopen(next.gameObject);
+        Assert.False(next.misson1.activeSelf);
+        next.gotoWalletWindow();
+        Assert.True(Menu.WalletWindow.activeSelf);
+        Menu.WalletWindow.SetActive(false);
+
+        NeedToTixIan need = Tip<NeedToTixIan>("NeedToTixIan");
+        Assert.Equal("0.3元", need.lbCash.text);
+        Assert.Equal("0/10", need.lbNeedLevel.text);
+        need.GotoWallet();
+        Assert.Equal("通过第10关即可提现，请继续努力", LastNews());
+        Assert.False(Menu.WalletWindow.activeSelf);
+        for (int i = 0; i < 10; i++)
+        {
+            braleTecData.levelUp();
+        }
+        Engine.Step();
+        Assert.Equal("10/10", need.lbNeedLevel.text);
+        need.GotoWallet();
+        Assert.True(Menu.WalletWindow.activeSelf);
+
+        Text work = UIUserInfo._ins.transform.Find("BottomPanel/btnWorking").GetComponent<btSceneWorking>().lbTips;
+        Assert.Equal("可领取0.3元", work.text);
+        braleTecTixianData.TixianComPlete(6);
+        Engine.Step();
+        Assert.Equal("可领取2元", work.text);
+
+        PlayOnDay(1);
+        Assert.True(Tip<QuickWalletTipsItem_NextDay>("QuickWalletTipsItem_NextDay").misson1.activeSelf);
+    }
 }
