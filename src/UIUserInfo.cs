@@ -39,9 +39,6 @@ public class UIUserInfo : MonoBehaviour
         SetUserInfo();
 
         btnSound.SetActive(false);
-        
-        updataSigninRedPoint();
-        updataClickRewardPoint();
 
         // Counts the offline time since the saved exit and takes it off both cooldown timers; an
         // empty string means no exit was stored.
@@ -52,6 +49,9 @@ public class UIUserInfo : MonoBehaviour
             braleTecFuliData.delFuli_waitTime(lastWaitTime);
             braleTecQuickRedPackData.delQuickRedPack_waitTime(lastWaitTime);
         }
+
+        updataSigninRedPoint();
+        updataClickRewardPoint();
 
         StartCoroutine(reMakeSound());
     }
@@ -126,6 +126,7 @@ public class UIUserInfo : MonoBehaviour
             // Pivot (0,0) anchors the sprite at its bottom-left corner.
             Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
             ImgHeadurl.sprite = sprite;
+            MenuManager.headImg = sprite;
             string name = NetMgr.GetMD5(url) + ".png";
             SaveTextureToFile(texture, name);
         }
