@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -41,7 +42,12 @@ public abstract class GameTest : IDisposable
         {
             if ((t.Namespace == null || t.Namespace == "InitScriptName") && t.TypeInitializer != null && !t.IsGenericTypeDefinition)
             {
-                t.TypeInitializer.Invoke(null, null);
+                // ConstructorInfo.Invoke no longer runs a type initializer that has run: call it from IL.
+                DynamicMethod rerun = new DynamicMethod("cctor", null, null, t.Module, true);
+                ILGenerator il = rerun.GetILGenerator();
+                il.Emit(OpCodes.Call, t.TypeInitializer);
+                il.Emit(OpCodes.Ret);
+                rerun.Invoke(null, null);
             }
         }
     }
