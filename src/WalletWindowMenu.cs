@@ -126,7 +126,7 @@ public class WalletWindowMenu : MonoBehaviour
         }
         if (id == 0)
         {
-            if (braleTecData.getMissonDay() == 0)
+            if (braleTecData.getMissonDay() == 1)
             {
                 MenuManager.Instance.ShowCommonNews("明天再来就能提现了哦");
                 return;
@@ -240,7 +240,7 @@ public class WalletWindowMenu : MonoBehaviour
             {
                 MenuManager.Instance.ShowCommonNews("提现失败！");
             }
-        }, null);
+        }, () => MenuManager.Instance.ShowCommonNews("提现失败！"));
     }
 
     private void OnDisable()

@@ -398,7 +398,7 @@ public class WalletWindowMenu2 : MonoBehaviour
             {
                 MenuManager.Instance.ShowCommonNews("提现失败！");
             }
-        }, null);
+        }, () => MenuManager.Instance.ShowCommonNews("提现失败！"));
     }
 
     private void OnDisable()
