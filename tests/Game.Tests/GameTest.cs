@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -39,9 +40,22 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
         foreach (Type t in typeof(braleTecData).Assembly.GetTypes())
         {
-            if ((t.Namespace == null || t.Namespace == "InitScriptName") && t.TypeInitializer != null && !t.IsGenericTypeDefinition)
+            if ((t.Namespace == null || t.Namespace == "InitScriptName") && !t.IsGenericTypeDefinition)
             {
-                t.TypeInitializer.Invoke(null, null);
+                // The compiler drops initializers to default values (= false, = 0, = null): clear every field first.
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.IsLiteral && !f.IsInitOnly))
+                {
+                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                }
+                if (t.TypeInitializer != null)
+                {
+                    // ConstructorInfo.Invoke no longer runs a type initializer twice: call it from IL.
+                    DynamicMethod rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+                    ILGenerator il = rerun.GetILGenerator();
+                    il.Emit(OpCodes.Call, t.TypeInitializer);
+                    il.Emit(OpCodes.Ret);
+                    rerun.Invoke(null, null);
+                }
             }
         }
     }
