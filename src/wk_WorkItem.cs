@@ -17,9 +17,6 @@ public class wk_WorkItem : MonoBehaviour {
     public GameObject btnGet;
     // Use this for initialization
     void Start () {
-        // The countdown is shared by all work items. Each item writes 20 here when it first
-        // starts.
-        BraleTecWorkData.workWaitTime = 20;
     }
 	
 	// Update is called once per frame

@@ -42,6 +42,38 @@ public class WorkTests : GameTest
     }
 
     [Fact]
+    public void CanvasOpensTheMainWindowAfterTheGuideAndTheTimeAwayShortensTheTimers()
+    {
+        StartGame();
+        Assert.False(Mgr.MainWindow.activeSelf);
+        braleTecData.addNewPlayerGuide();
+        braleTecData.addNewPlayerGuide();
+        OpenMain();
+        Main.FreeMoney();
+        GetMoney.GetBasic();
+        Engine.StepSeconds(3.5f);
+        Main.GotoWorking();
+        Engine.Step();
+        Rows<wk_WorkItem>(Mgr.WorkingWindow)[0].PlayWork();
+        float online = BraleTecWorkData.OnlineTime;
+        Engine.StepSeconds(2);
+        Assert.Equal("04:58", Rows<wk_WorkItem>(Mgr.WorkingWindow)[0].lbTimeNum.text);
+        Assert.InRange(BraleTecWorkData.OnlineTime - online, 1.9f, 2.1f);
+        float freeWait = BraleTecWorkData.AddWaitTime;
+        Assert.InRange(freeWait, 110, 117);
+
+        ComeBack(100);
+        Assert.True(Mgr.MainWindow.activeSelf);
+        Assert.InRange(BraleTecWorkData.AddWaitTime, freeWait - 103, freeWait - 100);
+        Assert.StartsWith("下次免费取钱：00:1", Main.lbFree_WaitTime.text);
+        Assert.Equal("今日剩余2次", Main.lbFreeTime.text);
+        Main.GotoWorking();
+        Engine.StepSeconds(1);
+        // 298 s left at the pause, 100 s away: the resumed job keeps its own countdown.
+        Assert.Matches("^03:1[5-8]$", Rows<wk_WorkItem>(Mgr.WorkingWindow)[0].lbTimeNum.text);
+    }
+
+    [Fact]
     public void MainWindowShowsTheWalletAndGivesFreeAndVideoMoney()
     {
         StartGame();
