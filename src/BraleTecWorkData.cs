@@ -57,6 +57,7 @@ public class BraleTecWorkData : MonoBehaviour
     {
         if (!isDataUpdate)
             return;
+        isDataUpdate = false;
 
         var levelid = braleTecData.maxLevel;
         if (braleTecData.showLevel >= 40)

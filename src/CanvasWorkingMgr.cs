@@ -18,6 +18,7 @@ public class CanvasWorkingMgr : MonoBehaviour
     }
     private void Start()
     {
+        BraleTecWorkData.DataUpdate2();
         if (braleTecData.getNewPlayerGuide() > 1&& !braleTecCommonData.isBraletec_WhiteBag)
         { 
             if (BraleTecWorkData.isShow)
@@ -49,8 +50,6 @@ public class CanvasWorkingMgr : MonoBehaviour
         }
 
         isStartTime = true;
-
-        BraleTecWorkData.DataUpdate2();
     }
 
     private void Update()

@@ -74,6 +74,41 @@ public class WorkTests : GameTest
     }
 
     [Fact]
+    public void DailyResetRefillsTheTriesAndClearsTheMissionsOncePerDay()
+    {
+        StartGame();
+        braleTecData.addNewPlayerGuide();
+        braleTecData.addNewPlayerGuide();
+        OpenMain();
+        Main.FreeMoney();
+        GetMoney.GetBasic();
+        Engine.StepSeconds(3.5f);
+        Main.VideoMoney();
+        Engine.StepSeconds(3.5f);
+        Assert.Equal(1, BraleTecWorkData.GetMissonProgressList(1));
+
+        ComeBack(3600, 1);
+        Assert.Equal("1级", Main.lbLevel.text);
+        Assert.Equal("今日剩余3次", Main.lbFreeTime.text);
+        Assert.Equal("今日剩余10次", Main.lbVideoTime.text);
+        Main.GotoMisson();
+        Engine.Step();
+        Assert.Equal("0/3", Rows<wk_missonItem>(Mgr.missonWindow)[1].lbDoingText.text);
+
+        // Winning a level loads the game scene again in the same run: no second reset, no second opening.
+        Main.FreeMoney();
+        SceneManager.LoadScene("game");
+        Engine.Step(2);
+        Assert.False(Mgr.MainWindow.activeSelf);
+        OpenMain();
+        Assert.Equal("今日剩余2次", Main.lbFreeTime.text);
+
+        PlayerPrefs.SetInt("QMPPL_ShowLevel", 40);
+        ComeBack(3600, 2);
+        Assert.Equal("今日剩余20次", Main.lbFreeTime.text);
+    }
+
+    [Fact]
     public void MainWindowShowsTheWalletAndGivesFreeAndVideoMoney()
     {
         StartGame();
