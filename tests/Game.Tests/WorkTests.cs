@@ -71,6 +71,13 @@ public class WorkTests : GameTest
         Engine.StepSeconds(1);
         // 298 s left at the pause, 100 s away: the resumed job keeps its own countdown.
         Assert.Matches("^03:1[5-8]$", Rows<wk_WorkItem>(Mgr.WorkingWindow)[0].lbTimeNum.text);
+
+        // A level won loads the game scene again: the time away is not taken off a second time.
+        SceneManager.LoadScene("game");
+        Engine.Step(2);
+        Main.GotoWorking();
+        Engine.Step();
+        Assert.Matches("^03:1[0-8]$", Rows<wk_WorkItem>(Mgr.WorkingWindow)[0].lbTimeNum.text);
     }
 
     [Fact]
