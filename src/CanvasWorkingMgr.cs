@@ -19,9 +19,6 @@ public class CanvasWorkingMgr : MonoBehaviour
     private void Start()
     {
         BraleTecWorkData.DataUpdate2();
-        // The time away counts once a run: later loads of the game scene (after a level won) read
-        // the same DateOfExit again.
-        bool isFirstStart = !BraleTecWorkData.isShow;
         if (braleTecData.getNewPlayerGuide() > 1&& !braleTecCommonData.isBraletec_WhiteBag)
         { 
             if (BraleTecWorkData.isShow)
@@ -45,7 +42,7 @@ public class CanvasWorkingMgr : MonoBehaviour
         levelUPWindow.SetActive(false);
         levelUPAni.SetActive(false);
 
-        if (isFirstStart && InitScriptName.InitScript.DateOfExit != "")
+        if (InitScriptName.InitScript.DateOfExit != "")
         {
             float totalS = (float)System.DateTime.Now.Subtract(System.DateTime.Parse(InitScriptName.InitScript.DateOfExit)).TotalSeconds;
             BraleTecWorkData.DelFreeAddTime_WaitTime(totalS);

@@ -12,11 +12,16 @@ namespace InitScriptName
         public static bool sound;
         public static bool music;
         public static string DateOfExit = "";
+        private static bool isStarted;
 
+        /// <summary>
+        /// 离开时间只在启动时读取；同一次运行中再次加载场景时没有离开过
+        /// </summary>
         void Awake()
         {
             Instance = this;
-            DateOfExit = PlayerPrefs.GetString("DateOfExit", "");
+            DateOfExit = isStarted ? "" : PlayerPrefs.GetString("DateOfExit", "");
+            isStarted = true;
         }
 
         public void AddLife(int count)

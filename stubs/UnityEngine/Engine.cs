@@ -89,6 +89,7 @@ namespace UnityEngine
         public static void Quit()
         {
             Broadcast("OnApplicationQuit");
+            PlayerPrefs.Save();
         }
 
         static void Broadcast(string message, params object[] args)

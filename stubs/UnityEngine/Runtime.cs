@@ -79,7 +79,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Kept in the JSON file named by the UNITY_PLAYERPREFS setting (in memory without it), written on every change.</summary>
+    /// <summary>Kept in the JSON file named by the UNITY_PLAYERPREFS setting (in memory without it), written by Save and when the program quits.</summary>
     public static class PlayerPrefs
     {
         static Dictionary<string, JsonElement> values;
@@ -101,24 +101,28 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Forgets what was read, so the file is read again: a new run of the program.</summary>
+        static bool dirty;
+
+        /// <summary>Writes what is unsaved and forgets it, so the file is read again: the end of a run.</summary>
         internal static void Reload()
         {
+            Save();
             values = null;
         }
 
         static void Set(string key, object value)
         {
             Values[key] = JsonSerializer.SerializeToElement(value);
-            Save();
+            dirty = true;
         }
 
         public static void Save()
         {
-            if (loadedFrom != null)
+            if (loadedFrom != null && values != null && dirty)
             {
-                File.WriteAllText(loadedFrom, JsonSerializer.Serialize(Values));
+                File.WriteAllText(loadedFrom, JsonSerializer.Serialize(values));
             }
+            dirty = false;
         }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
@@ -147,14 +151,13 @@ namespace UnityEngine
 
         public static void DeleteKey(string key)
         {
-            Values.Remove(key);
-            Save();
+            dirty |= Values.Remove(key);
         }
 
         public static void DeleteAll()
         {
             Values.Clear();
-            Save();
+            dirty = true;
         }
     }
 
