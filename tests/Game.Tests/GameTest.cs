@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -39,9 +40,22 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
         foreach (Type t in typeof(braleTecData).Assembly.GetTypes())
         {
-            if ((t.Namespace == null || t.Namespace == "InitScriptName") && t.TypeInitializer != null && !t.IsGenericTypeDefinition)
+            if ((t.Namespace == null || t.Namespace == "InitScriptName") && !t.IsGenericTypeDefinition)
             {
-                t.TypeInitializer.Invoke(null, null);
+                // As a new run: every static back to its default, then the type's initializers run again.
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.IsLiteral && !f.IsInitOnly))
+                {
+                    f.SetValue(null, null);
+                }
+                if (t.TypeInitializer != null)
+                {
+                    // Invoking a type initializer by reflection does not run it again: call it from IL.
+                    DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
+                    ILGenerator il = init.GetILGenerator();
+                    il.Emit(OpCodes.Call, t.TypeInitializer);
+                    il.Emit(OpCodes.Ret);
+                    init.Invoke(null, null);
+                }
             }
         }
     }
