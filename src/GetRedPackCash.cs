@@ -35,6 +35,11 @@ public class GetRedPackCash : MonoBehaviour
         }
         else
         {
+            // A red pack paid before this queued one cleared the pending amount: work out a new one.
+            if (braleTecCommonData.popoCash == 0.0f)
+            {
+                braleTecCommonData.popoCash = braleTecData.saveLineCash(braleTecData.calculationCash()) * braleTecData.getCashPower();
+            }
             addDoubleCashNum = braleTecData.saveLineCash(braleTecCommonData.popoCash);
         }
 

@@ -54,7 +54,7 @@ public class PopoReward : MonoBehaviour
         PopoRewardName = "泡泡红包";
         if (AsMgr.ins)
         {
-            AsMgr.ins.statisticalYMEvents(" video_qipaohongbao_click", "1");
+            AsMgr.ins.statisticalYMEvents("video_qipaohongbao_click", "1");
             //视频类型：泡泡红包
             braleTecCommonData.video_Type = "qipaohongbao";
             braleTecCommonData.video_Type_cn = "气泡红包";

@@ -35,6 +35,7 @@ public class cashWindow : MonoBehaviour
     private void OnEnable()
     {
         tipsBg.gameObject.SetActive(true);
+        GetComponent<Image>().enabled = true;
         topTips.gameObject.SetActive(false);
         foreach (Transform child in this.transform)
         {
