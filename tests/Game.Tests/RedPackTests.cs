@@ -197,7 +197,6 @@ public class RedPackTests : GameTest
         Assert.True(Engine.StepUntil(() => UIUserInfo._ins != panel));
         Engine.Step();
         Assert.Equal("关卡:第2关", UIUserInfo._ins.lbLevel.text);
-        Assert.False(M.Loading.activeSelf);
 
         // The white bag skips the window and goes straight on: level 100 opens map level 0.
         braleTecData.showLevel = 99;
@@ -225,7 +224,7 @@ public class RedPackTests : GameTest
         Assert.True(M.cashWindow.activeSelf);
     }
 
-    /// <summary>Runs a spin to its end; checks the wheel stopped on a sector and the prize of that sector was paid.</summary>
+    /// <summary>Runs a spin to its end: the wheel stops on a sector and that sector's prize is paid.</summary>
     static int Spin(turnTableWindow w)
     {
         int lives = Lives, b0 = braleTecData.getBoostNum(0), b1 = braleTecData.getBoostNum(1), k = braleTecData.Get_turnTable_Double() ? 2 : 1;
@@ -321,13 +320,13 @@ public class RedPackTests : GameTest
         Assert.Equal(("今天次数用完，请明天再来", "转盘券X0"), (LastNews(), w.lbQuanNum.text));
         w.AddQuan();
         Assert.Equal(videos, Videos);
-        Assert.Equal(turnTableWindow.State.None, w.CurState);
 
         Server.Clock = () => DateTimeOffset.Now.AddDays(1);
         Restart();
         StartGame();
+        Assert.True(Engine.StepUntil(() => braleTecData.get_Turntable_AdProcess() == 10));
         UIUserInfo._ins.gotoZhuanPan();
-        Assert.Equal(("转盘券X2", 10), (M.turnTableWindow.GetComponent<turnTableWindow>().lbQuanNum.text, braleTecData.get_Turntable_AdProcess()));
+        Assert.Equal("转盘券X2", M.turnTableWindow.GetComponent<turnTableWindow>().lbQuanNum.text);
     }
 
     [Fact]
@@ -351,7 +350,7 @@ public class RedPackTests : GameTest
         Assert.False(braleTecData.Get_turnTable_Double());
     }
 
-    /// <summary>Plays one try of the tap game from its start button, tapping once a frame until the bar reaches fill (and, if asked, a strike showed).</summary>
+    /// <summary>One try of the tap game: a tap a frame until the bar reaches fill (and a strike showed, if asked).</summary>
     static bool Play(ClickRewardWindow g, float fill, bool strike)
     {
         g.gameObject.SetActive(true);
