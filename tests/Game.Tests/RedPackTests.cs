@@ -423,15 +423,7 @@ public class RedPackTests : GameTest
     public void NewPlayerRedPackPaysSixtySixAndItsCashWindowStartsTheTutorial()
     {
         StartGame();
-        GameObject root = Kit.Go("CanvasMask", null, false);
-        root.AddComponent<Canvas>();
-        NewplayerMaskMgr guide = root.AddComponent<NewplayerMaskMgr>();
-        guide.c_Mask = Kit.Child<CircleGuidanceController>("c", root.transform);
-        guide.r_Mask = Kit.Child<RectGuidanceController>("r", root.transform);
-        guide.b_Mask = Kit.Child<BasicCircleGuidanceController>("b", root.transform);
-        Kit.Go("mask", guide.b_Mask.transform);
-        guide.targetList.Add((RectTransform)Kit.Go("target", root.transform).transform);
-        root.SetActive(true);
+        NewplayerMaskMgr guide = NewplayerMaskMgr._Ins;
 
         GameObject w = GameObject.Find("Canvas").transform.Find("newPlayer_RedPackWindow").gameObject;
         w.SetActive(true);

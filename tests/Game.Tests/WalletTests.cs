@@ -108,7 +108,7 @@ public class WalletTests : GameTest
     public void ClosingTheWalletInGuideStepOneShowsTheNextMask()
     {
         StartGame();
-        NewplayerMaskMgr mask = GuideMask();
+        NewplayerMaskMgr mask = NewplayerMaskMgr._Ins;
         braleTecData.addNewPlayerGuide();
         UIUserInfo._ins.gotoWallatWindow();
         MenuManager.Instance.WalletWindow.SetActive(false);
@@ -284,23 +284,5 @@ public class WalletTests : GameTest
         {
             return SimpleJson.SimpleJson.DeserializeObject<JsonObject>(Server.Requests.Last(r => r.Key == code).Value);
         }
-    }
-
-    /// <summary>The guide's mask canvas at its least (issue 4 builds the real one): two targets.</summary>
-    static NewplayerMaskMgr GuideMask()
-    {
-        GameObject go = Kit.Go("CanvasMask", null, false);
-        go.AddComponent<Canvas>();
-        NewplayerMaskMgr mgr = go.AddComponent<NewplayerMaskMgr>();
-        mgr.c_Mask = Kit.Child<CircleGuidanceController>("c_Mask", go.transform);
-        mgr.r_Mask = Kit.Child<RectGuidanceController>("r_Mask", go.transform);
-        mgr.b_Mask = Kit.Child<BasicCircleGuidanceController>("b_Mask", go.transform);
-        Kit.Go("mask", mgr.b_Mask.transform);
-        for (int i = 0; i < 2; i++)
-        {
-            mgr.targetList.Add((RectTransform)Kit.Go("target" + i, go.transform).transform);
-        }
-        go.SetActive(true);
-        return mgr;
     }
 }
