@@ -11,14 +11,16 @@ public class StartTests : GameTest
     public void SavedCashAndWalletHistorySurviveARestart()
     {
         StartGame();
-        MenuManager.Instance.showReward_Sp1(0.5f);
-        Engine.Step();
-        Assert.Equal("0.50$", UIUserInfo._ins.cashText.text);
+        UIUserInfo._ins.gotoQuickRedPack();
+        Engine.Step(2);
+        float cash = braleTecData.getCash();
+        Assert.InRange(cash, 0.70f, 1.00f);
+        Assert.Equal(cash.ToString("0.00") + "$", UIUserInfo._ins.cashText.text);
 
         Restart();
         braleTecData.loading_UserData();
-        Assert.Equal(0.5f, braleTecData.getCash());
-        Assert.Equal("福利红包", braleTecWalletData.myWalleData().Last().type);
+        Assert.Equal(cash, braleTecData.getCash());
+        Assert.Equal("领红包", braleTecWalletData.myWalleData().Last().type);
     }
 
     [Fact]
