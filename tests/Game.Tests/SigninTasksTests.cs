@@ -123,18 +123,10 @@ public class SigninTasksTests : GameTest
     }
 
     /// <summary>Check-in rows as the wallet window holds them (WalletWindowMenu2 fills that window's tiers).</summary>
+    /// <summary>The check-in track's rows on the wallet's sign-in tiers.</summary>
     static wallet_signinItem[] TrackRows()
     {
-        return new[] { 1, 2 }.Select(id =>
-        {
-            GameObject go = Kit.Go("wallet_signinItem" + id, Menu.WalletWindow.transform, false);
-            wallet_signinItem row = go.AddComponent<wallet_signinItem>();
-            row.id = id;
-            row.lbDay = Kit.Text("lbDay", go.transform);
-            row.BtnSignin = Kit.Go("BtnSignin", go.transform);
-            go.SetActive(true);
-            return row;
-        }).ToArray();
+        return Menu.WalletWindow.GetComponentsInChildren<wallet_signinItem>(true);
     }
 
     [Fact]
