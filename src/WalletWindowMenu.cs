@@ -34,9 +34,7 @@ public class WalletWindowMenu : MonoBehaviour
 
     private void OnEnable()
     {
-        id = 3;
-
-        updateData();
+        btnSwitchData(3);
 
         btnHideQuickItem();
     }

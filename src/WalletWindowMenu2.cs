@@ -367,6 +367,7 @@ public class WalletWindowMenu2 : MonoBehaviour
                     now = now.ToLocalTime();
                     wData.DataTime = now.ToString();
                     braleTecWalletData.addWalletData(wData);
+                    braleTecData.tixianCash(tixianNum);
 
                     braleTecTixianData.TixianComPlete(id);
                     updateData();

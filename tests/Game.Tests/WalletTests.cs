@@ -8,7 +8,7 @@ using Xunit;
 public class WalletTests : GameTest
 {
     [Fact]
-    public void WalletOpensOnTheFirstOpenTierAndWithdrawsIt()
+    public void WalletOpensOnTheFirstOpenTierAndWithdrawsItFromTheBalance()
     {
         StartGame();
         SignIn();
@@ -29,6 +29,7 @@ public class WalletTests : GameTest
         walletData entry = braleTecWalletData.myWalleData().Last();
         Assert.Equal("提现", entry.type);
         Assert.Equal(-0.3f, entry.cashNum);
+        Assert.Equal("$0.20", Wallet.lbCash.text);
         Assert.True(Part(Tier(0), "isLock").activeSelf);
 
         MenuManager.Instance.WalletWindow.SetActive(false);
@@ -136,6 +137,19 @@ public class WalletTests : GameTest
     }
 
     [Fact]
+    public void MiniWalletOpensOnTierThreeWithItsAmount()
+    {
+        StartGame();
+        SignIn();
+        braleTecData.addCash(1);
+        BraleTecWorkData.addExp(4500);
+        UIUserInfo._ins.gotoMiniWallet();
+        Mini.btnTixianEvent();
+        Assert.Equal(30, LastPost("gameCash").GetInt("amount"));
+        Assert.Equal(1, braleTecTixianData.getMyTixianData(3));
+    }
+
+    [Fact]
     public void MiniWalletChecksDayNoticeTaskProgressAndWalletLevel()
     {
         StartGame();
@@ -199,7 +213,7 @@ public class WalletTests : GameTest
             + ",\"game_setting\":{\"user_cash_rule\":" + rules + "}}}");
         StartGame();
         SignIn();
-        braleTecData.addCash(1);
+        braleTecData.addCash(2);
         UIUserInfo._ins.gotoWallatWindow();
         Assert.Equal("需通关第2关", Withdraw(0));
         PassLevels(2);
