@@ -119,7 +119,7 @@ public class GameWinWindow : MonoBehaviour
         MenuManager.Instance.cashWindow.SetActive(true);
     }
 
-    private void GoToMap()
+    public void GoToMap()
     {
         SoundBase.Instance.GetComponent<AudioSource>().PlayOneShot(SoundBase.Instance.click);
 
@@ -128,6 +128,7 @@ public class GameWinWindow : MonoBehaviour
             ShowLoading(MenuManager.Instance.Loading);
         }
 
+        LevelsMap.CompleteLevel(braleTecData.showLevel, mainscript.Instance.stars);
         braleTecData.levelUp();
         braleTecCommonData.isLevelComplete = false;
         SceneManager.LoadScene("game");

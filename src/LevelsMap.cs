@@ -24,4 +24,9 @@ public class LevelsMap : MonoBehaviour
     {
         return level > 1 && _mapProgressManager.LoadLevelStarsCount(level - 1) == 0;
     }
+
+    public static void CompleteLevel(int level, int starsCount)
+    {
+        _mapProgressManager.SaveLevelStarsCount(level, starsCount);
+    }
 }

@@ -24,6 +24,7 @@ public class MenuManager : MonoBehaviour
     public GameObject walletDataWindow;
     public GameObject walletExplainWindow;
     public GameObject walletVideoTipsWindow;
+    public GameObject newPlayer_RedPackWindow;
     public commonTipsWindow commonTipsWindow;
     //奖励弹窗，下标为奖励id 0-5
     public List<GameObject> rewardWindows = new List<GameObject>();
@@ -31,6 +32,14 @@ public class MenuManager : MonoBehaviour
     void Awake()
     {
         Instance = this;
+    }
+
+    void Start()
+    {
+        if (braleTecData.getNewPlayerGuide() == 0)
+        {
+            newPlayer_RedPackWindow.SetActive(true);
+        }
     }
 
     public void ShowCommonNews(string news)

@@ -154,6 +154,8 @@ public class UIUserInfo : MonoBehaviour
     {
         upDateUserData();
         updateRedPackTime();
+        braleTecFuliData.delFuli_waitTime(Time.deltaTime);
+        braleTecQuickRedPackData.delQuickRedPack_waitTime(Time.deltaTime);
 
         lbLevel.text = "关卡:第" + braleTecData.showLevel + "关";
 

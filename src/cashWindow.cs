@@ -154,5 +154,9 @@ public class cashWindow : MonoBehaviour
         {
             GameEvent.Instance.ShowFail();
         }
+        else if (braleTecCommonData.isLevelComplete)
+        {
+            GameEvent.Instance.MenuComplete.GetComponent<GameWinWindow>().GoToMap();
+        }
     }
 }

@@ -31,13 +31,13 @@ public static partial class GameScene
         win.lbDoubleCash = Kit.Text("lbDoubleCash", t);
         win.btnClose = Kit.Go("btnClose", t);
 
-        Kit.Window<newPlayer_RedPackWindow>("newPlayer_RedPackWindow", canvas, w =>
+        menu.newPlayer_RedPackWindow = Kit.Window<newPlayer_RedPackWindow>("newPlayer_RedPackWindow", canvas, w =>
         {
             w.lbCash = Kit.Text("lbCash", w.transform);
             w.lbDoubleCash = Kit.Text("lbDoubleCash", w.transform);
             w.btnClose = Kit.Go("btnClose", w.transform);
             w.HandTips = Kit.Go("HandTips", w.transform, false);
-        });
+        }).gameObject;
 
         // The floating bubble and the bubble counter are on screen from the start.
         PopoRedPack popo = Kit.Window<PopoRedPack>("PopoRedPack", canvas, p =>

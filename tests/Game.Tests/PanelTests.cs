@@ -111,6 +111,22 @@ public class PanelTests : GameTest
     }
 
     [Fact]
+    public void WelfareAndQuickRedPackWaitsCountDownDuringPlay()
+    {
+        StartGame();
+        braleTecFuliData.resetFuliWaitTime();
+        braleTecQuickRedPackData.resetQuickRedPackTime();
+        Engine.StepSeconds(10);
+        Assert.Equal(590, (int)Math.Round(braleTecFuliData.GetFuli_waitTime()));
+        Assert.Equal(170, (int)Math.Round(braleTecQuickRedPackData.GetQuickRedPack_waitTime()));
+
+        braleTecFuliData.delFuli_waitTime(589);
+        Engine.StepSeconds(1.1f);
+        Panel.gotoClickReward();
+        Assert.True(Menu.ClickRewardWindow.activeSelf);
+    }
+
+    [Fact]
     public void TimeAwayShortensTheCooldownsAtStart()
     {
         StartWithDefaultAds();

@@ -33,7 +33,7 @@ public class RedPackTests : GameTest
         Assert.Equal(("领红包", cash), (Last.type, Last.cashNum));
         Assert.Equal(cash.ToString("0.00") + "元", Label(M.cashWindow, "lbRedPackNum"));
         Assert.Equal(1, Today("linghongbao"));
-        Assert.Equal(180, braleTecQuickRedPackData.GetQuickRedPack_waitTime());
+        Assert.Equal(180, Mathf.CeilToInt(braleTecQuickRedPackData.GetQuickRedPack_waitTime()));
         Engine.Step();
         Assert.Equal("剩余4次", UIUserInfo._ins.lbRedPack_TimeTips.text);
 
@@ -191,6 +191,8 @@ public class RedPackTests : GameTest
 
         win.baseGetCash();
         Assert.True(M.Loading.activeSelf);
+        Assert.Equal(2, PlayerPrefs.GetInt("Level.001.StarsCount"));
+        Assert.False(LevelsMap.IsLevelLocked(2));
         Assert.Contains(SoundBase.Instance.click, sound.played);
         Assert.Equal((2, 2), (PlayerPrefs.GetInt("QMPPL_ShowLevel"), PlayerPrefs.GetInt("QMPPL_OpenLevel")));
         UIUserInfo panel = UIUserInfo._ins;
@@ -209,7 +211,7 @@ public class RedPackTests : GameTest
     }
 
     [Fact]
-    public void LevelWonDoublePaysAfterAVideo()
+    public void LevelWonDoublePaysAfterAVideoThenGoesToTheNextLevel()
     {
         StartGame();
         GameEvent.Instance.ShowWin();
@@ -222,6 +224,12 @@ public class RedPackTests : GameTest
         Assert.True(braleTecCommonData.isLevelComplete);
         Assert.False(w.activeSelf);
         Assert.True(M.cashWindow.activeSelf);
+
+        UIUserInfo panel = UIUserInfo._ins;
+        CloseCash();
+        Assert.True(Engine.StepUntil(() => UIUserInfo._ins != panel));
+        Assert.Equal(2, braleTecData.showLevel);
+        Assert.False(braleTecCommonData.isLevelComplete);
     }
 
     /// <summary>Runs a spin to its end: the wheel stops on a sector and that sector's prize is paid.</summary>
@@ -382,7 +390,7 @@ public class RedPackTests : GameTest
         Assert.Equal("今日剩余：3", g.lbPlayTime.text);
         g.inputOk();
         Engine.Step();
-        Assert.Equal(("今日剩余：2", 600f), (g.lbPlayTime.text, braleTecFuliData.GetFuli_waitTime()));
+        Assert.Equal(("今日剩余：2", 600), (g.lbPlayTime.text, Mathf.CeilToInt(braleTecFuliData.GetFuli_waitTime())));
         Assert.True(g.maskBG.activeSelf && g.lbWaitTime.gameObject.activeSelf);
         Assert.Contains(SoundBase.Instance.fuliWav, SoundBase.Instance.GetComponent<AudioSource>().played);
         g.inputOk();
@@ -420,13 +428,13 @@ public class RedPackTests : GameTest
     }
 
     [Fact]
-    public void NewPlayerRedPackPaysSixtySixAndItsCashWindowStartsTheTutorial()
+    public void NewPlayerRedPackOpensAtStartPaysSixtySixAndItsCashWindowStartsTheTutorial()
     {
         StartGame();
         NewplayerMaskMgr guide = NewplayerMaskMgr._Ins;
 
-        GameObject w = GameObject.Find("Canvas").transform.Find("newPlayer_RedPackWindow").gameObject;
-        w.SetActive(true);
+        GameObject w = M.newPlayer_RedPackWindow;
+        Assert.True(w.activeSelf);
         Assert.False(w.GetComponent<newPlayer_RedPackWindow>().btnClose.activeSelf);
         w.GetComponent<newPlayer_RedPackWindow>().doubleGetCash();
         Assert.Equal(("新人红包", 66f, 66f, 9), (Last.type, Last.cashNum, braleTecData.getCash(), braleTecData.getNewPlayerGuide()));
@@ -436,5 +444,9 @@ public class RedPackTests : GameTest
         Assert.False(guide.b_Mask.gameObject.activeSelf);
         CloseCash();
         Assert.True(guide.b_Mask.gameObject.activeSelf);
+
+        Restart();
+        StartGame();
+        Assert.False(M.newPlayer_RedPackWindow.activeSelf);
     }
 }
