@@ -36,6 +36,8 @@ public class BraleTecWorkData : MonoBehaviour
             myWorkingData = new workingData();
             writeUserData();
         }
+        if (braleTecData.showLevel >= 40)
+        {maxFreeTime=20;}else{maxFreeTime=3;}
     }
     public static void clearData()
     {

@@ -156,6 +156,7 @@ public class wk_MainWindow : MonoBehaviour
 
         SoundBase.Instance.GetComponent<AudioSource>().PlayOneShot(SoundBase.Instance.click);
         CanvasWorkingMgr._ins.WorkingWindow.SetActive(true);
+        gameObject.SetActive(false);
 
         
 
@@ -170,6 +171,7 @@ public class wk_MainWindow : MonoBehaviour
 
         SoundBase.Instance.GetComponent<AudioSource>().PlayOneShot(SoundBase.Instance.click);
         CanvasWorkingMgr._ins.missonWindow.SetActive(true);
+        gameObject.SetActive(false);
         
     }
     public void GotoTixian()
@@ -177,6 +179,7 @@ public class wk_MainWindow : MonoBehaviour
        
         SoundBase.Instance.GetComponent<AudioSource>().PlayOneShot(SoundBase.Instance.click);
         MenuManager.Instance.WalletWindow.SetActive(true);
+        gameObject.SetActive(false);
     }
     public void FreeMoney()
     {

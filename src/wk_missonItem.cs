@@ -65,6 +65,7 @@ public class wk_missonItem : MonoBehaviour {
         btnPass.SetActive(false);
         btnGet.SetActive(false);
         btnDoing.SetActive(false);
+        isUpdate = false;
 
         // The collected check runs first, so a collected task never offers Get again.
         if (BraleTecWorkData.getMissonPassID(ID))//任务完成已领取

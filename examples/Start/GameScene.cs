@@ -22,6 +22,7 @@ public static partial class GameScene
         GameObject asMgr = Kit.Go("AsMgr", null, false);
         asMgr.AddComponent<AsMgr>();
         GameObject root = Kit.Go("loading", null, false);
+        root.AddComponent<MenuHelp>();
         loading l = root.AddComponent<loading>();
         l.Background = Kit.Go("Background", root.transform, false);
         l.progress = Kit.Image("progress", root.transform);
@@ -32,7 +33,6 @@ public static partial class GameScene
     public static void BuildGame()
     {
         GameObject manager = Kit.Go("GameManager", null, false);
-        manager.AddComponent<MenuHelp>();
         MenuManager menu = manager.AddComponent<MenuManager>();
         GameEvent gameEvent = manager.AddComponent<GameEvent>();
         manager.AddComponent<mainscript>();

@@ -113,6 +113,27 @@ public class WorkTests : GameTest
         PlayerPrefs.SetInt("QMPPL_ShowLevel", 40);
         ComeBack(3600, 2);
         Assert.Equal("今日剩余20次", Main.lbFreeTime.text);
+        ComeBack(10, 2);
+        Main.FreeMoney();
+        Assert.Equal(120, BraleTecWorkData.AddWaitTime);
+    }
+
+    [Fact]
+    public void ALevelWonKeepsTheRunningJobTheOnlineTimeAndTheMissionProgress()
+    {
+        StartGame();
+        OpenMain();
+        Main.GotoWorking();
+        Engine.Step();
+        Rows<wk_WorkItem>(Mgr.WorkingWindow)[0].PlayWork();
+        Engine.StepSeconds(10);
+        GameEvent.Instance.ShowWin();
+        GameEvent.Instance.MenuComplete.GetComponent<GameWinWindow>().baseGetCash();
+        CanvasWorkingMgr mgr = Mgr;
+        Assert.True(Engine.StepUntil(() => Mgr != mgr));
+        Assert.InRange(BraleTecWorkData.workWaitTime, 289, 290.1f);
+        Assert.InRange(BraleTecWorkData.OnlineTime, 10, 11);
+        Assert.Equal(1, BraleTecWorkData.GetMissonProgressList(3));
     }
 
     [Fact]
@@ -257,7 +278,6 @@ public class WorkTests : GameTest
         rows[3].Doing();
         Assert.False(Mgr.missonWindow.activeSelf);
         Main.GotoMisson();
-        Mgr.MainWindow.SetActive(false);
         rows[1].Doing();
         Assert.True(Mgr.MainWindow.activeSelf && !Mgr.missonWindow.activeSelf);
 
@@ -271,17 +291,23 @@ public class WorkTests : GameTest
         Assert.False(Mgr.missonWindow.activeSelf);
         Assert.Equal("+600", GetMoney.lbGetWallet.text);
         Assert.Equal("1500", GetMoney.lbGetDoubleWallet.text);
+        GetMoney.GetBasic();
+        Engine.StepSeconds(3.5f);
+        Assert.Equal("钱包:600/1000", Main.lbExp.text);
+        Assert.False(Main.Misson_RedPoint.activeSelf);
         Main.GotoMisson();
         Assert.True(rows[3].btnPass.activeSelf && !rows[3].btnGet.activeSelf);
-        Engine.Step();
-        Assert.False(Main.Misson_RedPoint.activeSelf);
 
         BraleTecWorkData.OnlineTime = 1798;
-        Engine.Step();
+        OpenMain();
         Assert.Equal("29:58", rows[0].lbDoingText.text);
         Assert.False(rows[0].btnGet.activeSelf || Main.Misson_RedPoint.activeSelf);
         Engine.StepSeconds(2.5f);
         Assert.True(rows[0].btnGet.activeSelf && Main.Misson_RedPoint.activeSelf);
+        rows[0].Get();
+        Main.GotoMisson();
+        Engine.Step();
+        Assert.True(rows[0].btnPass.activeSelf && !rows[0].btnGet.activeSelf);
     }
 
     [Fact]
@@ -318,5 +344,11 @@ public class WorkTests : GameTest
             Engine.StepSeconds(1);
         }
         Assert.Equal("钱包:" + (n + 4500) + "/7000", Main.lbExp.text);
+
+        // The last tier's wallet level, 20, is reached too.
+        BraleTecWorkData.addExp(109000);
+        Main.VideoMoney();
+        Engine.StepSeconds(3.5f);
+        Assert.Equal("19级20级 10", LevelUp.lbOldLevel.text + LevelUp.lbNewLevel.text + " " + LevelUp.lbNowLevel_TixianTips.text);
     }
 }
