@@ -177,7 +177,7 @@ public class WalletWindowMenu : MonoBehaviour
                 }
             }
         }
-        int use_cash = (int)(tixianNum * 100);
+        int use_cash = Mathf.RoundToInt(tixianNum * 100);
         SimpleJson.JsonObject parmJson = new SimpleJson.JsonObject();
         parmJson.Add("openid", braleTecData.myUserInfo().openid);
         parmJson.Add("game", braleTecCommonData.myPlatformData.game);

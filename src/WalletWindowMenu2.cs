@@ -264,7 +264,7 @@ public class WalletWindowMenu2 : MonoBehaviour
                 return;
             }
 
-            if (indI > Signin_TixianButtons.Count + Basic_TixianButtons.Count) {
+            if (id > Signin_TixianButtons.Count + Basic_TixianButtons.Count) {
                 if (!isCompleteTixian(Basic_TixianButtons.Count))
                 {
                     return;
@@ -315,7 +315,7 @@ public class WalletWindowMenu2 : MonoBehaviour
 
     private void Post_Tixian(float tixianNum)
     {
-        int use_cash = (int)(tixianNum * 100);
+        int use_cash = Mathf.RoundToInt(tixianNum * 100);
         SimpleJson.JsonObject parmJson = new SimpleJson.JsonObject();
         parmJson.Add("openid", braleTecData.myUserInfo().openid);
         parmJson.Add("game", braleTecCommonData.myPlatformData.game);

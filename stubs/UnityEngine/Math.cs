@@ -176,6 +176,7 @@ namespace UnityEngine
     {
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+        public static int RoundToInt(float f) { return (int)Math.Round(f); }
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Clamp01(float f) { return f < 0 ? 0 : (f > 1 ? 1 : f); }

@@ -69,6 +69,8 @@ public class WalletTests : GameTest
         BraleTecWorkData.addExp(4500);
         Assert.Equal("提现成功", Withdraw(9));
         Assert.Equal("53001", LastPost("userCash").GetString("goods_id"));
+        BraleTecWorkData.addExp(9000);
+        Assert.Equal("提现新人专享0.3元后，可提现。", Withdraw(10));
     }
 
     [Fact]
