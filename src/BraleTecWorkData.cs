@@ -269,6 +269,7 @@ public class BraleTecWorkData : MonoBehaviour
     public static void SetFreeTime_WaitTime(int num)
     {
         myWorkingData.FreeAddTime_WaitTime = num;
+        AddWaitTime = num;
         writeUserData();
     }
 

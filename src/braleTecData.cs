@@ -154,7 +154,7 @@ public class braleTecData : MonoBehaviour {
     public static void levelUp()
     {
         showLevel++;
-        PlayerPrefs.SetInt("QMPPL_OpenLevel", showLevel % 100);
+        PlayerPrefs.SetInt("QMPPL_OpenLevel", (showLevel - 1) % 100 + 1);
 
         PlayerPrefs.SetInt("QMPPL_ShowLevel", showLevel);
     }

@@ -168,8 +168,8 @@ public class loading : MonoBehaviour
                         if (dataReData.ContainsKey("timestemp"))
                         {
                             // The server timestamp is in milliseconds; dividing by 1000 gives
-                            // seconds. FloorToInt goes through int, so this only holds until 2038.
-                            long timestemp = Mathf.FloorToInt(dataReData.GetLong("timestemp") / 1000);
+                            // seconds.
+                            long timestemp = dataReData.GetLong("timestemp") / 1000;
 
                             // Same day-string format as System_gameSetting, so a saved date
                             // matches whichever source wrote it.

@@ -200,13 +200,13 @@ public class RedPackTests : GameTest
         Engine.Step();
         Assert.Equal("关卡:第2关", UIUserInfo._ins.lbLevel.text);
 
-        // The white bag skips the window and goes straight on: level 100 opens map level 0.
+        // The white bag skips the window and goes straight on: level 100 opens map level 100.
         braleTecData.showLevel = 99;
         braleTecCommonData.isBraletec_WhiteBag = true;
         panel = UIUserInfo._ins;
         GameEvent.Instance.ShowWin();
         Assert.True(Engine.StepUntil(() => UIUserInfo._ins != panel));
-        Assert.Equal((100, 0), (PlayerPrefs.GetInt("QMPPL_ShowLevel"), PlayerPrefs.GetInt("QMPPL_OpenLevel")));
+        Assert.Equal((100, 100), (PlayerPrefs.GetInt("QMPPL_ShowLevel"), PlayerPrefs.GetInt("QMPPL_OpenLevel")));
         Assert.Equal(1, Today("tiaozhan"));
     }
 
