@@ -52,10 +52,9 @@ public class ClickRewardWindow : MonoBehaviour
         int childCount = Imgprogress.transform.childCount;
         for (int i = 0; i < childCount; i++)
         {
-            if (!Imgprogress.transform.GetChild(i).gameObject.activeSelf)
+            if (Imgprogress.transform.GetChild(i).gameObject.activeSelf)
             {
                 Imgprogress.transform.GetChild(i).gameObject.SetActive(false);
-                break;
             }
         }
     }

@@ -6,6 +6,6 @@ public class DUIRayIgnore : MonoBehaviour, ICanvasRaycastFilter
 {
     public bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera)
     {
-        return true;
+        return false;
     }
 }

@@ -41,7 +41,7 @@ public class Turntable_OtherBox : MonoBehaviour
     public void changeData()
     {
         // Unlocked once the spin count reaches this box's ProcessNum; ImgPass then shows whether
-        // it was already claimed.
+        // it was already claimed, and the red point whether it was not.
         isCanComPlete = braleTecData.Get_turnTable_ProcessNum() >= ProcessNum;
         lbRewardNum.text = RewardNum + "元";
         lbProcessNum.text = ProcessNum + "次";
@@ -54,7 +54,7 @@ public class Turntable_OtherBox : MonoBehaviour
         else
         {
             BGLight.SetActive(true);
-            BGRedPoint.SetActive(true);
+            BGRedPoint.SetActive(!braleTecData.isTurnTable_OtherBoxPass(id));
             ImgPass.SetActive(braleTecData.isTurnTable_OtherBoxPass(id));
         }
     }

@@ -265,7 +265,8 @@ public class turnTableWindow : MonoBehaviour
     {
         if (braleTecData.get_Turntable_AdProcess() > 0)
         {
-            AsMgr.ins.statisticalYMEvents("video_zuanpan_click", "1");
+            if (AsMgr.ins)
+                AsMgr.ins.statisticalYMEvents("video_zuanpan_click", "1");
             braleTecCommonData.video_Type = "zhuanpan";
             braleTecCommonData.video_Type_cn = "转盘";
             if (AsMgr.ins)

@@ -413,7 +413,7 @@ public class PanelTests : GameTest
         ICanvasRaycastFilter penetrate = mask.GetComponent<GuidanceEventPenetrate>();
         Assert.False(penetrate.IsRaycastLocationValid(wallet.position, null));
         Assert.True(penetrate.IsRaycastLocationValid(Vector2.zero, null));
-        Assert.True(hole.GetComponent<DUIRayIgnore>().IsRaycastLocationValid(wallet.position, null));
+        Assert.False(hole.GetComponent<DUIRayIgnore>().IsRaycastLocationValid(wallet.position, null));
 
         NewplayerMaskMgr._Ins.showCircleMask(1, true, 0.3f);
         Assert.Equal(Panel.lbLevel.transform.position, hole.position);
