@@ -235,6 +235,20 @@ namespace UnityEngine
         {
             return png;
         }
+
+        /// <summary>Takes the size and bytes of a PNG; other data leaves the texture as it was.</summary>
+        public bool LoadImage(byte[] data)
+        {
+            Texture2D read = FromPng(data);
+            if (read == null)
+            {
+                return false;
+            }
+            width = read.width;
+            height = read.height;
+            png = data;
+            return true;
+        }
     }
 
     public class Sprite : Object

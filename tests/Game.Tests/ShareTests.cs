@@ -155,6 +155,10 @@ public class ShareTests : GameTest
         Assert.Equal("轻松消除，闯关赢红包", games.lbDescribe.text);
         Assert.Equal(new[] { true, false, false }, Dots(games).Select(d => d.showImg.activeSelf));
         Assert.True(Engine.StepUntil(() => games.bigIcon.sprite != null && games.miniIcon.sprite != null));
+        // Shown again, the saved icon is read at once, with no new download.
+        games.bigIcon.sprite = null;
+        games.JumpItme(0);
+        Assert.True(games.bigIcon.sprite != null && games.bigIcon.sprite.texture != null);
 
         Dots(games)[1].GetComponent<Button>().onClick.Invoke();
         Assert.Equal("欢乐泡泡龙", games.lbTitle.text);
