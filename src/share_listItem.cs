@@ -60,10 +60,13 @@ public class share_listItem : MonoBehaviour
         // Cache files are named by the MD5 of the URL.
         string md5 = NetMgr.GetMD5(url);
 
-        if (System.IO.File.Exists(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + md5 + ",png"))
+        if (System.IO.File.Exists(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + md5 + ".png"))
         {
 
-            Sprite tmpImageSprite = Resources.Load("png/DownloadPng/" + md5, typeof(Sprite)) as Sprite;
+            // The file was written at run time, which Resources cannot see: it is read from disk.
+            Texture2D tex2d = new Texture2D(2, 2);
+            tex2d.LoadImage(System.IO.File.ReadAllBytes(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + md5 + ".png"));
+            Sprite tmpImageSprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0, 0));
             ImageSprite.sprite = tmpImageSprite;
         }
         else
