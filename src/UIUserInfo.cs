@@ -102,10 +102,14 @@ public class UIUserInfo : MonoBehaviour
     public void GetImage(Image ImageSprite, string url)
     {
         string name = NetMgr.GetMD5(url);
-        if (File.Exists(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + name + ",png"))
+        if (File.Exists(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + name + ".png"))
         {
-            Sprite sprite = Resources.Load("png/DownloadPng/" + name, typeof(Sprite)) as Sprite;
+            // The file was written at run time, which Resources cannot see: it is read from disk.
+            Texture2D texture = new Texture2D(2, 2);
+            texture.LoadImage(File.ReadAllBytes(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + name + ".png"));
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
             ImageSprite.sprite = sprite;
+            MenuManager.headImg = sprite;
         }
         else
         {
