@@ -269,6 +269,7 @@ public class NeiDaoWindow : MonoBehaviour
             string textName = NetMgr.GetMD5(url) + ".png";
             SaveTextureToFile(tex2d, textName);  //Changed to Save to File
         }
+        www.Dispose();
     }
     /// <summary>
     /// url here is the file name, the MD5 plus ".png". FileMode.Create overwrites an existing file.

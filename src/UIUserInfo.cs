@@ -134,6 +134,7 @@ public class UIUserInfo : MonoBehaviour
             string name = NetMgr.GetMD5(url) + ".png";
             SaveTextureToFile(texture, name);
         }
+        www.Dispose();
     }
 
     private void SaveTextureToFile(Texture2D texture, string url)

@@ -98,6 +98,7 @@ public class share_listItem : MonoBehaviour
             string textName = NetMgr.GetMD5(url) + ".png";
              SaveTextureToFile(tex2d, textName);  //Changed to Save to File
         }
+        www.Dispose();
     }
     /// <summary>
     /// url here is the file name. FileMode.Create overwrites an existing file.

@@ -33,7 +33,7 @@ namespace UnityEngine.Networking
         }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         readonly string url;
@@ -69,6 +69,12 @@ namespace UnityEngine.Networking
             {
                 isNetworkError = true;
             }
+        }
+
+        /// <summary>Lets go of the request's downloaded data, as the engine frees the request and its handler.</summary>
+        public void Dispose()
+        {
+            downloadHandler.data = null;
         }
     }
 }
