@@ -30,6 +30,7 @@ public class NeiDao_ChooseItem : MonoBehaviour
         itemId = id;
         _CB = cb;
         showImg.SetActive(false);
+        this.GetComponent<Button>().onClick.RemoveListener(onBtn);
         this.GetComponent<Button>().onClick.AddListener(onBtn);
     }
     public void updataData(int id)

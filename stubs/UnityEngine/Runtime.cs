@@ -369,6 +369,11 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
+        public void RemoveListener(UnityAction call)
+        {
+            listeners.RemoveAll(l => l.Equals(call));
+        }
+
         public void RemoveAllListeners()
         {
             listeners.Clear();
