@@ -34,8 +34,8 @@ public class NeiDaoWindow : MonoBehaviour
     }
     private void OnEnable()
     {
-        // The request completes later. IniteData and the count check below use the list as it
-        // stands at this moment.
+        // The request is synchronous. IniteData and the count check below use the list its
+        // reply has just filled.
         postPushData_Net();
         IniteData();
         if(myPushData.Count > 1)

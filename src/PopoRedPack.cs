@@ -58,8 +58,8 @@ public class PopoRedPack : MonoBehaviour
         isMove = true;
         float scaleTime = 0.3f;
         iTween.ScaleTo(btnPopo, iTween.Hash("scale", Vector3.one, "time", scaleTime, "easetype", iTween.EaseType.easeInOutBack, "islocal", true, "oncomplete", "movePopo"));
-        // The Invoke fires movePopo at the same time as iTween's oncomplete, so movePopo may run
-        // twice for one leg.
+        // iTween sends oncomplete to btnPopo, which holds no movePopo, so this Invoke starts each
+        // leg.
         Invoke("movePopo", scaleTime);
     }
     void movePopo()

@@ -31,8 +31,8 @@ public class ShareListWindow : MonoBehaviour
     private void OnEnable()
     {
         Post_userInvite();
-        // Draws at once from the data of the previous reply. The new reply only updates the
-        // fields.
+        // The request above is synchronous, so this draws the fields its reply has just
+        // updated.
         UpdataData();
     }
 

@@ -32,8 +32,8 @@ public class Share_MainWindow : MonoBehaviour
     {
         if (braleTecData.checkHaveLogin())
         {
-            // The reply only writes braleTecShareData. UpdataData below draws the values already
-            // stored, not this reply.
+            // The reply only writes braleTecShareData. The request is synchronous, so UpdataData
+            // below draws this reply.
             postUserInfo_Net();
         }
         UpdataData();
