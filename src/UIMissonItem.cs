@@ -43,8 +43,8 @@ public class UIMissonItem : MonoBehaviour
         btnGetMisson.gameObject.SetActive(false);
         btnStop.gameObject.SetActive(false);
 
-        int num = 0;
-        Button _b = null;
+        int progress = 0;
+        Button actionButton = null;
         
         switch (itemData.type)
         {
@@ -53,8 +53,8 @@ public class UIMissonItem : MonoBehaviour
                 // Finds the highest unlocked level; if it has no stars yet it is not cleared, so
                 // the count drops by one.
                 int level = 0;
-                int num2 = LevelsMap._instance.GetMapLevels().Count;
-                for (int i = 1; i <= num2 && !LevelsMap.IsLevelLocked(i); i++)
+                int levelCount = LevelsMap._instance.GetMapLevels().Count;
+                for (int i = 1; i <= levelCount && !LevelsMap.IsLevelLocked(i); i++)
                 {
                     level = i;
                 }
@@ -64,85 +64,85 @@ public class UIMissonItem : MonoBehaviour
                     level--;
                 }
                 
-                num = level;
+                progress = level;
                 btnPass.gameObject.SetActive(true);
-                _b = btnPass;
+                actionButton = btnPass;
                 icon.sprite = Resources.Load("png/missonItem/misson_tips2", typeof(Sprite)) as Sprite;
             }
                 break;
             case "xingxing":
             {
-                int num3 = 0;
-                int num2 = LevelsMap._instance.GetMapLevels().Count;
-                for (int j = 1; j <= num2; j++)
+                int starCount = 0;
+                int levelCount = LevelsMap._instance.GetMapLevels().Count;
+                for (int j = 1; j <= levelCount; j++)
                 {
-                    num3 += PlayerPrefs.GetInt(string.Format("Level.{0:000}.StarsCount", j), 0);
+                    starCount += PlayerPrefs.GetInt(string.Format("Level.{0:000}.StarsCount", j), 0);
                 }
 
-                num = num3;
+                progress = starCount;
 
                 btnPass.gameObject.SetActive(true);
-                _b = btnPass;
+                actionButton = btnPass;
                 icon.sprite = Resources.Load("png/missonItem/misson_tips1", typeof(Sprite)) as Sprite;
             }
                 break;
             case "shipin":
             {
                 // The task day is 1-based while the stored daily counters are 0-based.
-                num = braleTecDayMissonData.GetDay_MissonData(itemData.day - 1, "shipin");
+                progress = braleTecDayMissonData.GetDay_MissonData(itemData.day - 1, "shipin");
                 btnVideo.gameObject.SetActive(true);
-                _b = btnVideo;
+                actionButton = btnVideo;
                     icon.sprite = Resources.Load("png/missonItem/misson_tips4", typeof(Sprite)) as Sprite;
             }
                 break;
             case "zuanpan":
             {
-                num = braleTecDayMissonData.GetDay_MissonData(itemData.day - 1, "zuanpan");
+                progress = braleTecDayMissonData.GetDay_MissonData(itemData.day - 1, "zuanpan");
                 btnFinish.gameObject.SetActive(true);
-                _b = btnFinish;
+                actionButton = btnFinish;
                 icon.sprite = Resources.Load("png/missonItem/misson_tips5", typeof(Sprite)) as Sprite;
             }
                 break;
             case "fuli":
             {
-                num = braleTecDayMissonData.GetDay_MissonData(itemData.day - 1, "fuli");
+                progress = braleTecDayMissonData.GetDay_MissonData(itemData.day - 1, "fuli");
                 btnFinish.gameObject.SetActive(true);
-                _b = btnFinish;
+                actionButton = btnFinish;
                 icon.sprite = Resources.Load("png/missonItem/misson_tips6", typeof(Sprite)) as Sprite;
             }
                 break;
             case "linghongbao":
             {
-                num = braleTecDayMissonData.GetDay_MissonData(itemData.day - 1, "linghongbao");
+                progress = braleTecDayMissonData.GetDay_MissonData(itemData.day - 1, "linghongbao");
                 btnFinish.gameObject.SetActive(true);
-                _b = btnFinish;
+                actionButton = btnFinish;
                 icon.sprite = Resources.Load("png/missonItem/misson_tips7", typeof(Sprite)) as Sprite;
             }
                 break;
             case "tiaozhan":
             {
-                num = braleTecDayMissonData.GetDay_MissonData(itemData.day - 1, "tiaozhan");
+                progress = braleTecDayMissonData.GetDay_MissonData(itemData.day - 1, "tiaozhan");
                 btnPass.gameObject.SetActive(true);
-                _b = btnPass;
+                actionButton = btnPass;
                 icon.sprite = Resources.Load("png/missonItem/misson_tips1", typeof(Sprite)) as Sprite;
             }
                 break;
         }
 
-        lbSbr.text = num + "/" + itemData.num;
+        lbSbr.text = progress + "/" + itemData.num;
         // Integer division is avoided by the cast; 3 of 5 gives 0.6. A target num of 0 would
         // divide by zero.
-        sbrPro.fillAmount = (float)num / itemData.num;
+        sbrPro.fillAmount = (float)progress / itemData.num;
         // Once the target is reached the action button is hidden and the row shows "claim" or
         // "claimed" from the saved completion flag.
-        if (num >= itemData.num)
+        if (progress >= itemData.num)
         {
-            if (_b != null)
+            if (actionButton != null)
             {
                 // Unity's overloaded bool also catches a destroyed button, which a plain null
                 // check would let through.
-                if (_b)
-                    _b.gameObject.SetActive(false);
+                if (actionButton)
+                    actionButton.gameObject.SetActive(false);
             }
             
             bool isCompelet = braleTecData.isMissonPass(itemData.day, itemData.order);
@@ -268,14 +268,11 @@ public class UIMissonItem : MonoBehaviour
     /// </summary>
     public void toReceive()
     {
-        int nowDay = braleTecData.getMissonDay();
-
         MenuManager.Instance.ShowCommonNews("任务完成");
         braleTecData.addMissonSpeed(itemData.activty);
-        bool b = true;
 
-        btnStop.gameObject.SetActive(b);
-        btnGetMisson.gameObject.SetActive(!b);
+        btnStop.gameObject.SetActive(true);
+        btnGetMisson.gameObject.SetActive(false);
         
         braleTecData.MissonCompelet(itemData.day, itemData.order);
     }
