@@ -44,8 +44,8 @@ public class WalletWindowMenu2 : MonoBehaviour
         id = 0;
         for (int i = 0; i < 7; i++)
         {
-            int tixiangID = braleTecTixianData.getMyTixianData(i);
-            if (tixiangID == 0)
+            int tixianState = braleTecTixianData.getMyTixianData(i);
+            if (tixianState == 0)
             {
                 id = i;
                 break;
@@ -211,17 +211,17 @@ public class WalletWindowMenu2 : MonoBehaviour
         }
         if (id == 0)
         {
-            CashRuleData d = braleTecCashRuleData.GetData(id + 1);
-            if (d.level > braleTecData.showLevel - 1)
+            CashRuleData rule = braleTecCashRuleData.GetData(id + 1);
+            if (rule.level > braleTecData.showLevel - 1)
             {
-                MenuManager.Instance.ShowCommonNews("需通关第"+d.level+ "关");
+                MenuManager.Instance.ShowCommonNews("需通关第"+rule.level+ "关");
                 return;
             }
             else
             {
-                if (braleTecData.getMissonDay() < d.sign_day)
+                if (braleTecData.getMissonDay() < rule.sign_day)
                 {
-                    MenuManager.Instance.ShowCommonNews("需登录" + d.sign_day + "天");
+                    MenuManager.Instance.ShowCommonNews("需登录" + rule.sign_day + "天");
                     return;
                 }
             }
@@ -231,17 +231,17 @@ public class WalletWindowMenu2 : MonoBehaviour
             if (!isCompleteTixian(id)) {
                 return;
             }
-            CashRuleData d = braleTecCashRuleData.GetData(id + 1);
-            if (d.level > braleTecData.showLevel - 1)
+            CashRuleData rule = braleTecCashRuleData.GetData(id + 1);
+            if (rule.level > braleTecData.showLevel - 1)
             {
-                MenuManager.Instance.ShowCommonNews("需通关第" + d.level + "关");
+                MenuManager.Instance.ShowCommonNews("需通关第" + rule.level + "关");
                 return;
             }
             else
             {
-                if (braleTecData.getMissonDay() < d.sign_day)
+                if (braleTecData.getMissonDay() < rule.sign_day)
                 {
-                    MenuManager.Instance.ShowCommonNews("需登录" + d.sign_day + "天");
+                    MenuManager.Instance.ShowCommonNews("需登录" + rule.sign_day + "天");
                     return;
                 }
             }
@@ -255,12 +255,12 @@ public class WalletWindowMenu2 : MonoBehaviour
         }
         else
         {
-            int indI = id - (Signin_TixianButtons.Count + Basic_TixianButtons.Count);
-            Transform btn = Work_TixianButtons[indI].transform;
-            int bl = btn.Find("isChoose").GetComponent<wk_WalletWindowChooseItem>().level;
-            if (BraleTecWorkData.getLevel() < bl)
+            int workIndex = id - (Signin_TixianButtons.Count + Basic_TixianButtons.Count);
+            Transform btn = Work_TixianButtons[workIndex].transform;
+            int needLevel = btn.Find("isChoose").GetComponent<wk_WalletWindowChooseItem>().level;
+            if (BraleTecWorkData.getLevel() < needLevel)
             {
-                MenuManager.Instance.ShowCommonNews("需要钱包"+ bl + "级（当前" + BraleTecWorkData.getLevel() + "级）");
+                MenuManager.Instance.ShowCommonNews("需要钱包"+ needLevel + "级（当前" + BraleTecWorkData.getLevel() + "级）");
                 return;
             }
 
@@ -275,10 +275,10 @@ public class WalletWindowMenu2 : MonoBehaviour
         Post_Tixian(tixianNum);
     }
 
-    private bool isCompleteTixian(int id)
+    private bool isCompleteTixian(int count)
     {
         bool isComTixian = true;
-        for (int i = 0; i < id; i++)
+        for (int i = 0; i < count; i++)
         {
             isComTixian = braleTecTixianData.getMyTixianData(i) != 0;
             if (!isComTixian)
@@ -344,7 +344,7 @@ public class WalletWindowMenu2 : MonoBehaviour
                 );
 
         parmJson.Add("sign", sign);
-        NetMgr.post("userCash", (string)parmJson.ToString(), (string res) =>
+        NetMgr.post("userCash", parmJson.ToString(), (string res) =>
         {
             if (res != null && res != "")
             {
