@@ -158,8 +158,8 @@ public class WalletWindowMenu : MonoBehaviour
             if (id < TixianButtons.Count-2)
             {
                 Transform btn = TixianButtons[id].transform;
-                int bl = btn.Find("isChoose").GetComponent<wk_WalletWindowChooseItem>().level;
-                if (BraleTecWorkData.getLevel() < bl)
+                int needLevel = btn.Find("isChoose").GetComponent<wk_WalletWindowChooseItem>().level;
+                if (BraleTecWorkData.getLevel() < needLevel)
                 {
                     MenuManager.Instance.ShowCommonNews("钱包等级不足！");
                     return;
@@ -193,7 +193,7 @@ public class WalletWindowMenu : MonoBehaviour
                 );
 
         parmJson.Add("sign", sign);
-        NetMgr.post("gameCash", (string)parmJson.ToString(), (string res) =>
+        NetMgr.post("gameCash", parmJson.ToString(), (string res) =>
         {
             if (res != null && res != "")
             {
