@@ -46,9 +46,9 @@ public class WalletWindow_TixianButton : MonoBehaviour
         }
     }
 
-    private bool isCompleteTixian(int id) {
+    private bool isCompleteTixian(int count) {
         bool isComTixian = true;
-        for (int i = 0; i < id; i++)
+        for (int i = 0; i < count; i++)
         {
             isComTixian = braleTecTixianData.getMyTixianData(i) != 0;
             if (!isComTixian)
@@ -106,8 +106,7 @@ public class WalletWindow_TixianButton : MonoBehaviour
         else {
             if (btnID < 6)
             {
-                bool isC = isCompleteTixian(btnID);
-                ButtonTips.SetActive(isC);
+                ButtonTips.SetActive(isCompleteTixian(btnID));
 
             }
             else if (btnID > 8)
