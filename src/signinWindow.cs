@@ -124,12 +124,12 @@ public class signinWindow : MonoBehaviour
         braleTecData.signinCompelet();
         // signinCompelet runs first and the reward is then read at signinDay - 1, so the index
         // depends on what that call does to signinDay.
-        float num = signinRewardList[braleTecData.mySigninData().signinDay - 1];
-        num = braleTecData.saveLineCash(num);
-        braleTecData.addCash(num);
+        float reward = signinRewardList[braleTecData.mySigninData().signinDay - 1];
+        reward = braleTecData.saveLineCash(reward);
+        braleTecData.addCash(reward);
         walletData data = new walletData
         {
-            cashNum = num,
+            cashNum = reward,
             type = "签到奖励"
         };
         System.DateTime currentTime = System.DateTime.Now;
