@@ -68,10 +68,9 @@ public class NewPlayerGift : MonoBehaviour
         }
         else
         {
-            // Hard-coded 35 is the start of the middle band, so it has to stay equal to
-            // missonProgress_Pass1 or the bar jumps at the band edge.
-            int sp = speed - 35;
-            missonProgress.fillAmount = (float)sp / (float)(braleTecCommonData.missonProgress_Pass2 - braleTecCommonData.missonProgress_Pass1) * 0.56f + 0.38f;
+            // The middle band starts at missonProgress_Pass1.
+            int speedInBand = speed - braleTecCommonData.missonProgress_Pass1;
+            missonProgress.fillAmount = (float)speedInBand / (float)(braleTecCommonData.missonProgress_Pass2 - braleTecCommonData.missonProgress_Pass1) * 0.56f + 0.38f;
         }
     }
 
@@ -146,22 +145,22 @@ public class NewPlayerGift : MonoBehaviour
     public void switchDay_misson()
     {
         int itemCount = MissonView_Contect.childCount;
-        List<missonData> addMissonData = new List<missonData>();
+        List<missonData> dayMissonData = new List<missonData>();
         for (int i = 0; i < myMissonData.Count; i++)
         {
             // Mission data counts days from 1 while day is zero-based, hence day + 1.
             if ((day + 1) == myMissonData[i].day)
             {
-                addMissonData.Add(myMissonData[i]);
+                dayMissonData.Add(myMissonData[i]);
             }
         }
-        for (int i = 0; i < addMissonData.Count; i++)
+        for (int i = 0; i < dayMissonData.Count; i++)
         {
             // Existing child items are reused first; new prefab instances are made only when this
             // day has more missions than there are children.
             if (i < itemCount)
             {
-                MissonView_Contect.GetChild(i).GetComponent<UIMissonItem>().InitMissonItem(day, addMissonData[i]);
+                MissonView_Contect.GetChild(i).GetComponent<UIMissonItem>().InitMissonItem(day, dayMissonData[i]);
                 MissonView_Contect.GetChild(i).gameObject.SetActive(true);
             }
             else
@@ -170,11 +169,11 @@ public class NewPlayerGift : MonoBehaviour
                 obj.transform.SetParent(MissonView_Contect);
                 obj.transform.localPosition = Vector3.zero;
                 obj.transform.localScale = Vector3.one;
-                obj.GetComponent<UIMissonItem>().InitMissonItem(day, addMissonData[i]);
+                obj.GetComponent<UIMissonItem>().InitMissonItem(day, dayMissonData[i]);
             }
         }
         //未显示部分，关闭显示
-        for (int i = addMissonData.Count; i < itemCount; i++)
+        for (int i = dayMissonData.Count; i < itemCount; i++)
         {
             // Leftover children from a day with more missions are hidden, not destroyed, so they
             // can be reused later.
