@@ -44,10 +44,10 @@ public class UIUserInfo : MonoBehaviour
         // empty string means no exit was stored.
         if (InitScriptName.InitScript.DateOfExit != "")
         {
-            float lastWaitTime = (float)DateTime.Now
+            float offlineTime = (float)DateTime.Now
                 .Subtract(DateTime.Parse(InitScriptName.InitScript.DateOfExit)).TotalSeconds;
-            braleTecFuliData.delFuli_waitTime(lastWaitTime);
-            braleTecQuickRedPackData.delQuickRedPack_waitTime(lastWaitTime);
+            braleTecFuliData.delFuli_waitTime(offlineTime);
+            braleTecQuickRedPackData.delQuickRedPack_waitTime(offlineTime);
         }
 
         updataSigninRedPoint();
@@ -101,12 +101,12 @@ public class UIUserInfo : MonoBehaviour
     /// </summary>
     public void GetImage(Image ImageSprite, string url)
     {
-        string name = NetMgr.GetMD5(url);
-        if (File.Exists(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + name + ".png"))
+        string md5 = NetMgr.GetMD5(url);
+        if (File.Exists(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + md5 + ".png"))
         {
             // The file was written at run time, which Resources cannot see: it is read from disk.
             Texture2D texture = new Texture2D(2, 2);
-            texture.LoadImage(File.ReadAllBytes(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + name + ".png"));
+            texture.LoadImage(File.ReadAllBytes(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + md5 + ".png"));
             Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
             ImageSprite.sprite = sprite;
             MenuManager.headImg = sprite;
@@ -117,7 +117,7 @@ public class UIUserInfo : MonoBehaviour
         }
     }
 
-    IEnumerator DownloadImage(Image ImgHeadurl, string url)
+    IEnumerator DownloadImage(Image image, string url)
     {
         UnityWebRequest www = UnityWebRequest.Get(url);
         DownloadHandlerTexture downloadTexture = new DownloadHandlerTexture(true);
@@ -129,15 +129,15 @@ public class UIUserInfo : MonoBehaviour
             texture = downloadTexture.texture;
             // Pivot (0,0) anchors the sprite at its bottom-left corner.
             Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            ImgHeadurl.sprite = sprite;
+            image.sprite = sprite;
             MenuManager.headImg = sprite;
-            string name = NetMgr.GetMD5(url) + ".png";
-            SaveTextureToFile(texture, name);
+            string fileName = NetMgr.GetMD5(url) + ".png";
+            SaveTextureToFile(texture, fileName);
         }
         www.Dispose();
     }
 
-    private void SaveTextureToFile(Texture2D texture, string url)
+    private void SaveTextureToFile(Texture2D texture, string fileName)
     {
         byte[] bytes = texture.EncodeToPNG();
         string path = Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/";
@@ -146,7 +146,7 @@ public class UIUserInfo : MonoBehaviour
             Directory.CreateDirectory(path);
         }
         // FileMode.Create overwrites an existing file of the same name.
-        FileStream fs = File.Open(path + url, FileMode.Create);
+        FileStream fs = File.Open(path + fileName, FileMode.Create);
         BinaryWriter bw = new BinaryWriter(fs);
         bw.Write(bytes);
         fs.Close();
@@ -290,16 +290,16 @@ public class UIUserInfo : MonoBehaviour
     /// Besides crediting the cash, this counts the daily task, clears the pending amount so the
     /// next one is freshly computed, and uses up one of today's quick red packs.
     /// </summary>
-    private void addCash(float num)
+    private void addCash(float cash)
     {
-        braleTecData.addCash(num);
+        braleTecData.addCash(cash);
                 
         walletData data = new walletData();
-        data.cashNum = num;
+        data.cashNum = cash;
         data.type = QuickRedPackName;
-        DateTime dn = DateTime.Now;
-        dn = dn.ToLocalTime();
-        data.DataTime = dn.ToString();
+        DateTime now = DateTime.Now;
+        now = now.ToLocalTime();
+        data.DataTime = now.ToString();
         braleTecWalletData.addWalletData(data);
         braleTecCommonData.interactiveWalletData = data;
         MenuManager.Instance.cashWindow.SetActive(true);
