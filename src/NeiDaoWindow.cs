@@ -48,10 +48,9 @@ public class NeiDaoWindow : MonoBehaviour
 
     void postPushData_Net()
     {
-        NetMgr.gamePush((res) =>
+        NetMgr.gamePush((jsonStr) =>
         {
           
-            var jsonStr = res;
             if (jsonStr != null && jsonStr != "")
             {
                 var jsonObj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(jsonStr);
@@ -64,13 +63,13 @@ public class NeiDaoWindow : MonoBehaviour
                     var dataArr = jsonObj.GetJsonArray("data");
                     foreach (JsonObject itme in dataArr)
                     {
-                        PushData tmpS_D = new PushData();
-                        tmpS_D.name = itme.GetString("game_name");
-                        tmpS_D.detailed = itme.GetString("push_detailed");
-                        tmpS_D.bigIconUrl = itme.GetString("big_icon");
-                        tmpS_D.miniIconUrl = itme.GetString("icon_url");
-                        tmpS_D.downloadUrl = itme.GetString("download_url");
-                        myPushData.Add(tmpS_D);
+                        PushData pushData = new PushData();
+                        pushData.name = itme.GetString("game_name");
+                        pushData.detailed = itme.GetString("push_detailed");
+                        pushData.bigIconUrl = itme.GetString("big_icon");
+                        pushData.miniIconUrl = itme.GetString("icon_url");
+                        pushData.downloadUrl = itme.GetString("download_url");
+                        myPushData.Add(pushData);
                     }
                    
                 }
@@ -84,25 +83,25 @@ public class NeiDaoWindow : MonoBehaviour
     /// </summary>
     void initChooseData()
     {
-        int makeId = chooseItemList.childCount;
+        int childCount = chooseItemList.childCount;
         int datacont = myPushData.Count;
         for (int i = 0; i < datacont; i++)
         {
-            if (i < makeId)
+            if (i < childCount)
             {
                 chooseItemList.GetChild(i).GetComponent<NeiDao_ChooseItem>().Init(i, JumpItme);
                 chooseItemList.GetChild(i).gameObject.SetActive(true);
             }
             else
             {
-                var tmpLineObj = Instantiate(chooseItem.gameObject);
-                tmpLineObj.transform.SetParent(chooseItemList);
-                tmpLineObj.transform.localPosition = Vector3.zero;
-                tmpLineObj.transform.localScale = Vector3.one;
-                tmpLineObj.GetComponent<NeiDao_ChooseItem>().Init(i,JumpItme);
+                var newItemObj = Instantiate(chooseItem.gameObject);
+                newItemObj.transform.SetParent(chooseItemList);
+                newItemObj.transform.localPosition = Vector3.zero;
+                newItemObj.transform.localScale = Vector3.one;
+                newItemObj.GetComponent<NeiDao_ChooseItem>().Init(i,JumpItme);
              }
         }
-        for (int i = datacont; i < makeId; i++)
+        for (int i = datacont; i < childCount; i++)
         {
             chooseItemList.GetChild(i).gameObject.SetActive(false);
         }
@@ -110,9 +109,9 @@ public class NeiDaoWindow : MonoBehaviour
     }
     void upDataChooseItem()
     {
-        int makeId = chooseItemList.childCount;
+        int childCount = chooseItemList.childCount;
        
-        for (int i =0;i< makeId; i++)
+        for (int i =0;i< childCount; i++)
         {
 
             chooseItemList.GetChild(i).GetComponent<NeiDao_ChooseItem>().updataData(dataId);
@@ -237,8 +236,8 @@ public class NeiDaoWindow : MonoBehaviour
             // The file was written at run time, which Resources cannot see: it is read from disk.
             Texture2D tex2d = new Texture2D(2, 2);
             tex2d.LoadImage(File.ReadAllBytes(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + md5 + ".png"));
-            Sprite tmpImageSprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0, 0));
-            ImageSprite.sprite = tmpImageSprite;
+            Sprite sprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0, 0));
+            ImageSprite.sprite = sprite;
         }
         else
         {
@@ -246,7 +245,7 @@ public class NeiDaoWindow : MonoBehaviour
             StartCoroutine(DownloadImage(ImageSprite, url));
         }
     }
-    IEnumerator DownloadImage(Image ImgHeadurl, string url)
+    IEnumerator DownloadImage(Image image, string url)
     {
         UnityWebRequest www = UnityWebRequest.Get(url);
         // true keeps the texture readable, which EncodeToPNG needs when saving.
@@ -259,22 +258,22 @@ public class NeiDaoWindow : MonoBehaviour
         {
             tex2d = downloadTexture.texture;
             // Pivot (0,0) puts the sprite's origin at its bottom-left corner.
-            Sprite ImgSprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0, 0));
-            ImgHeadurl.sprite = ImgSprite;
+            Sprite sprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0, 0));
+            image.sprite = sprite;
 
             //本地生成对应的 图片
 
 
 
-            string textName = NetMgr.GetMD5(url) + ".png";
-            SaveTextureToFile(tex2d, textName);  //Changed to Save to File
+            string fileName = NetMgr.GetMD5(url) + ".png";
+            SaveTextureToFile(tex2d, fileName);  //Changed to Save to File
         }
         www.Dispose();
     }
     /// <summary>
-    /// url here is the file name, the MD5 plus ".png". FileMode.Create overwrites an existing file.
+    /// fileName is the MD5 plus ".png". FileMode.Create overwrites an existing file.
     /// </summary>
-    private void SaveTextureToFile(Texture2D texture, string url)
+    private void SaveTextureToFile(Texture2D texture, string fileName)
     {
 
         byte[] bytes = texture.EncodeToPNG();
@@ -283,7 +282,7 @@ public class NeiDaoWindow : MonoBehaviour
         {
             Directory.CreateDirectory(path);
         }
-        FileStream file = File.Open(path + url, FileMode.Create);
+        FileStream file = File.Open(path + fileName, FileMode.Create);
         BinaryWriter binary = new BinaryWriter(file);
         binary.Write(bytes);
         file.Close();
