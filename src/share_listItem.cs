@@ -66,8 +66,8 @@ public class share_listItem : MonoBehaviour
             // The file was written at run time, which Resources cannot see: it is read from disk.
             Texture2D tex2d = new Texture2D(2, 2);
             tex2d.LoadImage(System.IO.File.ReadAllBytes(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + md5 + ".png"));
-            Sprite tmpImageSprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0, 0));
-            ImageSprite.sprite = tmpImageSprite;
+            Sprite sprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0, 0));
+            ImageSprite.sprite = sprite;
         }
         else
         {
@@ -76,7 +76,7 @@ public class share_listItem : MonoBehaviour
         }
     }
 
-    IEnumerator DownloadImage(Image ImgHeadurl, string url)
+    IEnumerator DownloadImage(Image image, string url)
     {
         UnityWebRequest www = UnityWebRequest.Get(url);
         // true keeps the texture readable, which EncodeToPNG needs when saving.
@@ -88,22 +88,22 @@ public class share_listItem : MonoBehaviour
         if (!www.isNetworkError && !www.isHttpError)
         {
             tex2d = downloadTexture.texture;
-            Sprite ImgSprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0, 0));
-            ImgHeadurl.sprite = ImgSprite;
+            Sprite sprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0, 0));
+            image.sprite = sprite;
 
             //本地生成对应的 图片
 
 
 
-            string textName = NetMgr.GetMD5(url) + ".png";
-             SaveTextureToFile(tex2d, textName);  //Changed to Save to File
+            string fileName = NetMgr.GetMD5(url) + ".png";
+             SaveTextureToFile(tex2d, fileName);  //Changed to Save to File
         }
         www.Dispose();
     }
     /// <summary>
-    /// url here is the file name. FileMode.Create overwrites an existing file.
+    /// fileName is the MD5 plus ".png". FileMode.Create overwrites an existing file.
     /// </summary>
-    private void SaveTextureToFile(Texture2D texture, string url)
+    private void SaveTextureToFile(Texture2D texture, string fileName)
     {
 
         byte[] bytes = texture.EncodeToPNG();
@@ -112,7 +112,7 @@ public class share_listItem : MonoBehaviour
         {
             System.IO.Directory.CreateDirectory(path);
         }
-        System.IO.FileStream file = System.IO.File.Open(path + url, System.IO.FileMode.Create);
+        System.IO.FileStream file = System.IO.File.Open(path + fileName, System.IO.FileMode.Create);
         System.IO.BinaryWriter binary = new System.IO.BinaryWriter(file);
         binary.Write(bytes);
         file.Close();
