@@ -43,9 +43,8 @@ public class ShareListWindow : MonoBehaviour
         postData.Add("game", braleTecCommonData.myPlatformData.game);
         postData.Add("channel", "tt");
         postData.Add("os", braleTecCommonData.myPlatformData.os);
-        NetMgr.post("userInvite", postData.ToString(), (res) =>
+        NetMgr.post("userInvite", postData.ToString(), (jsonStr) =>
         {
-            var jsonStr = res;
             Debug.Log("@__postUserInfo_Net___" + jsonStr + "____" + postData.ToString());
             if (jsonStr != null && jsonStr != "")
             {
@@ -70,12 +69,12 @@ public class ShareListWindow : MonoBehaviour
         invitationList.Clear();
         foreach (JsonObject itme in listJson)
         {
-            invitationData tmpID = new invitationData();
-            tmpID.headurl = itme.GetString("headurl");
-            tmpID.nickname = itme.GetString("nickname");
-            tmpID.status = itme.GetInt("status");
-            tmpID.uuid = itme.GetString("uuid");
-            invitationList.Add(tmpID);
+            invitationData invitation = new invitationData();
+            invitation.headurl = itme.GetString("headurl");
+            invitation.nickname = itme.GetString("nickname");
+            invitation.status = itme.GetInt("status");
+            invitation.uuid = itme.GetString("uuid");
+            invitationList.Add(invitation);
         }
 
     }
@@ -95,11 +94,11 @@ public class ShareListWindow : MonoBehaviour
     /// </summary>
     void switchContectData()
     {
-        int makeId = Contect.childCount;
+        int childCount = Contect.childCount;
         int datacont = invitationList.Count;
         for (int i = 0; i < datacont; i++)
         {
-            if (i < makeId)
+            if (i < childCount)
             {
                 Contect.GetChild(i).GetComponent<share_listItem>().setData(invitationList[i]);
                 Contect.GetChild(i).gameObject.SetActive(true);
@@ -109,14 +108,14 @@ public class ShareListWindow : MonoBehaviour
 
                 // Instantiated at the origin, then parented and reset to local zero and unit scale
                 // to fit under Contect.
-                GameObject tmpObj = Instantiate(Resources.Load("Prefabs/shareItem", typeof(GameObject)), new Vector3(), Quaternion.identity) as GameObject;
-                tmpObj.transform.SetParent(Contect);
-                tmpObj.transform.localPosition = Vector3.zero;
-                tmpObj.transform.localScale = Vector3.one;
-                tmpObj.GetComponent<share_listItem>().setData(invitationList[i]);
+                GameObject newItemObj = Instantiate(Resources.Load("Prefabs/shareItem", typeof(GameObject)), new Vector3(), Quaternion.identity) as GameObject;
+                newItemObj.transform.SetParent(Contect);
+                newItemObj.transform.localPosition = Vector3.zero;
+                newItemObj.transform.localScale = Vector3.one;
+                newItemObj.GetComponent<share_listItem>().setData(invitationList[i]);
             }
         }
-        for (int i = datacont; i < makeId; i++)
+        for (int i = datacont; i < childCount; i++)
         {
             Contect.GetChild(i).gameObject.SetActive(false);
         }

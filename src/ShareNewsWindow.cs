@@ -28,11 +28,11 @@ public class ShareNewsWindow : MonoBehaviour
     /// </summary>
     void switchContectData()
     {
-        int makeId = Contect.childCount;
+        int childCount = Contect.childCount;
         int datacont = braleTecShareData.tmpShowList.Count;
         for (int i = 0; i < datacont; i++)
         {
-            if (i < makeId)
+            if (i < childCount)
             {
                 Contect.GetChild(i).GetComponent<share_listItem>().setData(braleTecShareData.tmpShowList[i]);
                 Contect.GetChild(i).gameObject.SetActive(true);
@@ -40,15 +40,15 @@ public class ShareNewsWindow : MonoBehaviour
             else
             {
 
-                GameObject tmpObj = Instantiate(Resources.Load("Prefabs/shareItem", typeof(GameObject)), new Vector3(), Quaternion.identity) as GameObject;
+                GameObject newItemObj = Instantiate(Resources.Load("Prefabs/shareItem", typeof(GameObject)), new Vector3(), Quaternion.identity) as GameObject;
                 // Parented after creation, then reset to local zero and unit scale.
-                tmpObj.transform.SetParent(Contect);
-                tmpObj.transform.localPosition = Vector3.zero;
-                tmpObj.transform.localScale = Vector3.one;
-                tmpObj.GetComponent<share_listItem>().setData(braleTecShareData.tmpShowList[i]);
+                newItemObj.transform.SetParent(Contect);
+                newItemObj.transform.localPosition = Vector3.zero;
+                newItemObj.transform.localScale = Vector3.one;
+                newItemObj.GetComponent<share_listItem>().setData(braleTecShareData.tmpShowList[i]);
             }
         }
-        for (int i = datacont; i < makeId; i++)
+        for (int i = datacont; i < childCount; i++)
         {
             Contect.GetChild(i).gameObject.SetActive(false);
         }
