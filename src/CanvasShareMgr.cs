@@ -82,9 +82,8 @@ public class CanvasShareMgr : MonoBehaviour
         postData.Add("game", braleTecCommonData.myPlatformData.game);
         postData.Add("channel", "tt");
         postData.Add("os", braleTecCommonData.myPlatformData.os);
-        NetMgr.post("userInvite", postData.ToString(), (res) =>
+        NetMgr.post("userInvite", postData.ToString(), (jsonStr) =>
         {
-            var jsonStr = res;
             // A null or empty reply, or any code other than 0, leaves the panels as they are.
             if (jsonStr != null && jsonStr != "")
             {
@@ -100,20 +99,20 @@ public class CanvasShareMgr : MonoBehaviour
     }
     void InitList(JsonArray listJson)
     {
-        List<invitationData> tmpInvitationList = new List<invitationData>();
+        List<invitationData> invitationList = new List<invitationData>();
         foreach (JsonObject itme in listJson)
         {
-            invitationData tmpID = new invitationData();
-            tmpID.headurl = itme.GetString("headurl");
-            tmpID.nickname = itme.GetString("nickname");
-            tmpID.status = itme.GetInt("status");
-            tmpID.uuid = itme.GetString("uuid");
-            tmpInvitationList.Add(tmpID);
+            invitationData invitation = new invitationData();
+            invitation.headurl = itme.GetString("headurl");
+            invitation.nickname = itme.GetString("nickname");
+            invitation.status = itme.GetInt("status");
+            invitation.uuid = itme.GetString("uuid");
+            invitationList.Add(invitation);
         }
        
         // braleTecShareData decides from the fresh list whether there is news to show. This method
         // only opens the news window and never closes it.
-        isShowNewsWindow =  braleTecShareData.checkShow_ShareNews(tmpInvitationList);
+        isShowNewsWindow =  braleTecShareData.checkShow_ShareNews(invitationList);
         if(isShowNewsWindow)
         {
             newsWindow.SetActive(true);
