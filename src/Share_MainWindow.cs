@@ -40,17 +40,17 @@ public class Share_MainWindow : MonoBehaviour
         for (int i=0;i< tixianItemList.Count;i++)
         {
             // A tier with no configured level or amount shows 999.
-            int tmpLv = 999;
+            int tixianLevel = 999;
             if (i < tixianLevel_List.Count)
             {
-                tmpLv = tixianLevel_List[i];
+                tixianLevel = tixianLevel_List[i];
             }
-            int tmpNum = 999;
+            int tixianNum = 999;
             if (i < tixianNum_List.Count)
             {
-                tmpNum = tixianNum_List[i];
+                tixianNum = tixianNum_List[i];
             }
-            tixianItemList[i].GetComponent<ShareTixianItem>().InitData(tmpLv,tmpNum);
+            tixianItemList[i].GetComponent<ShareTixianItem>().InitData(tixianLevel,tixianNum);
             
         }
     }
@@ -63,9 +63,8 @@ public class Share_MainWindow : MonoBehaviour
         postData.Add("game", braleTecCommonData.myPlatformData.game);
         postData.Add("channel", "tt");
         postData.Add("os", braleTecCommonData.myPlatformData.os);
-        NetMgr.post("userInfo", postData.ToString(), (res) =>
+        NetMgr.post("userInfo", postData.ToString(), (jsonStr) =>
         {
-            var jsonStr = res;
             if (jsonStr != null && jsonStr != "")
             {
                 var jsonObj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(jsonStr);
