@@ -22,10 +22,10 @@ public class ShareTixianItem : MonoBehaviour
         
     }
 
-    public void InitData(int lv,int num)
+    public void InitData(int lv,int amount)
     {
         tiXianLevel = lv;
-        tiXianNum = num;
+        tiXianNum = amount;
 
         lbLevel.text = tiXianLevel + "级";
         lbTixian.text = "提现" + tiXianNum + "元";
@@ -67,9 +67,8 @@ public class ShareTixianItem : MonoBehaviour
         string sign = NetMgr.GetMD5("amount=" + jsonData.GetInt("amount") + "&gameid=" + jsonData.GetString("game") + "&openid=" + jsonData.GetString("openid") + "&key=" + "YOUR_SIGN_KEY");
         jsonData.Add("sign", sign);
 
-        NetMgr.post("gameCash", jsonData.ToString(), (res) =>
+        NetMgr.post("gameCash", jsonData.ToString(), (serverData) =>
         {
-            string serverData = res;
             if (serverData != null && serverData != "")
             {
                 JsonObject resData = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(serverData);
@@ -78,9 +77,9 @@ public class ShareTixianItem : MonoBehaviour
                 {
                     walletData newWalletData = new walletData();
                     newWalletData.type = "任务提现";
-                    System.DateTime aDate = System.DateTime.Now;
-                    aDate = aDate.ToLocalTime();
-                    newWalletData.DataTime = aDate.ToString();
+                    System.DateTime now = System.DateTime.Now;
+                    now = now.ToLocalTime();
+                    newWalletData.DataTime = now.ToString();
 
                     braleTecWalletData.addWalletData(newWalletData);
 
