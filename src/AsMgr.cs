@@ -13,8 +13,8 @@ public class AsMgr : MonoBehaviour
     {
         ins = this;
         DontDestroyOnLoad(gameObject);
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        _ajc = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        _ajc = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         initPlatformSDK();
         isEnabledNotice();
         initVersion();
@@ -38,7 +38,7 @@ public class AsMgr : MonoBehaviour
         }
     }
 
-    private void callAs(string asCall, string res)
+    private void callAs(string asCall, string arg)
     {
         if (braleTecCommonData.isBraletec_WhiteBag)
         {
@@ -50,7 +50,7 @@ public class AsMgr : MonoBehaviour
             return;
         }
 
-        _ajc.Call(asCall, res);
+        _ajc.Call(asCall, arg);
     }
 
     public void initPlatformSDK()
@@ -62,12 +62,12 @@ public class AsMgr : MonoBehaviour
     {
         if (result != "")
         {
-            PlatformData dat = new PlatformData();
+            PlatformData platformData = new PlatformData();
             SimpleJson.JsonObject jsonObj = SimpleJson.SimpleJson.DeserializeObject<SimpleJson.JsonObject>(result);
-            dat.game = jsonObj.GetString("game");
-            dat.channel = jsonObj.GetString("channel");
-            dat.os = jsonObj.GetInt("os");
-            braleTecCommonData.myPlatformData = dat;
+            platformData.game = jsonObj.GetString("game");
+            platformData.channel = jsonObj.GetString("channel");
+            platformData.os = jsonObj.GetInt("os");
+            braleTecCommonData.myPlatformData = platformData;
         }
     }
 
