@@ -77,8 +77,7 @@ public class wk_WorkItem : MonoBehaviour {
         // Example: 75 seconds left shows "01:15".
         int minute = Mathf.FloorToInt(BraleTecWorkData.workWaitTime / 60);
         int second = Mathf.FloorToInt(BraleTecWorkData.workWaitTime - minute * 60);
-        string text = string.Format("{0:00}:{1:00}", minute, second);
-        lbTimeNum.text = text;
+        lbTimeNum.text = string.Format("{0:00}:{1:00}", minute, second);
     }
 
     //开始打工

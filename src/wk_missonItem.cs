@@ -37,8 +37,7 @@ public class wk_missonItem : MonoBehaviour {
                 int minute = Mathf.FloorToInt(time / 60);
                 // Example: 125.7 s gives minute 2 and second 5, shown as "02:05".
                 int second = Mathf.FloorToInt(time - minute * 60);
-                string text = string.Format("{0:00}:{1:00}", minute, second);
-                lbDoingText.text = text;
+                lbDoingText.text = string.Format("{0:00}:{1:00}", minute, second);
             }
             else
             {
@@ -99,8 +98,7 @@ public class wk_missonItem : MonoBehaviour {
                 isUpdate = true;
                 int minute = Mathf.FloorToInt(time / 60);
                 int second = Mathf.FloorToInt(time - minute * 60);
-                string text = string.Format("{0:00}:{1:00}", minute, second);
-                lbDoingText.text = text;
+                lbDoingText.text = string.Format("{0:00}:{1:00}", minute, second);
             }
             else
             {
