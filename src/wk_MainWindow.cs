@@ -72,9 +72,9 @@ public class wk_MainWindow : MonoBehaviour
                 Free_RedPoint.gameObject.SetActive(false);
             }
             // Splits seconds into mm:ss, e.g. 250 s shows 04:10.
-            int AddWaitTimeM = Mathf.FloorToInt(addWaitTime/ 60);
-            int AddWaitTimeS = Mathf.FloorToInt((addWaitTime - AddWaitTimeM*60));
-            string time = string.Format("{0:00}:{1:00}",  AddWaitTimeM, AddWaitTimeS);
+            int waitMinutes = Mathf.FloorToInt(addWaitTime/ 60);
+            int waitSeconds = Mathf.FloorToInt((addWaitTime - waitMinutes*60));
+            string time = string.Format("{0:00}:{1:00}",  waitMinutes, waitSeconds);
             lbFree_WaitTime.text = "下次免费取钱：" + time;
         }
         else
@@ -196,9 +196,9 @@ public class wk_MainWindow : MonoBehaviour
         {
            
             float addWaitTime = BraleTecWorkData.AddWaitTime;
-            int AddWaitTimeM = Mathf.FloorToInt(addWaitTime / 60);
-            int AddWaitTimeS = Mathf.FloorToInt(addWaitTime - AddWaitTimeM * 60);
-            string time = string.Format("{0:00}:{1:00}", AddWaitTimeM, AddWaitTimeS);
+            int waitMinutes = Mathf.FloorToInt(addWaitTime / 60);
+            int waitSeconds = Mathf.FloorToInt(addWaitTime - waitMinutes * 60);
+            string time = string.Format("{0:00}:{1:00}", waitMinutes, waitSeconds);
             MenuManager.Instance.ShowCommonNews(time+ "后可再次取钱");
            
             return;
