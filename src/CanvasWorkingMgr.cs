@@ -44,9 +44,9 @@ public class CanvasWorkingMgr : MonoBehaviour
 
         if (InitScriptName.InitScript.DateOfExit != "")
         {
-            float totalS = (float)System.DateTime.Now.Subtract(System.DateTime.Parse(InitScriptName.InitScript.DateOfExit)).TotalSeconds;
-            BraleTecWorkData.DelFreeAddTime_WaitTime(totalS);
-            BraleTecWorkData.DelworkWaitTime(totalS);
+            float secondsAway = (float)System.DateTime.Now.Subtract(System.DateTime.Parse(InitScriptName.InitScript.DateOfExit)).TotalSeconds;
+            BraleTecWorkData.DelFreeAddTime_WaitTime(secondsAway);
+            BraleTecWorkData.DelworkWaitTime(secondsAway);
         }
 
         isStartTime = true;
