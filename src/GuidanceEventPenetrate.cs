@@ -15,7 +15,6 @@ public class GuidanceEventPenetrate : MonoBehaviour, ICanvasRaycastFilter
         {
             return true;
         }
-        bool ret = RectTransformUtility.RectangleContainsScreenPoint(mTagrget, sp, eventCamera);
-        return !ret;
+        return !RectTransformUtility.RectangleContainsScreenPoint(mTagrget, sp, eventCamera);
     }
 }
