@@ -18,26 +18,26 @@ public class commonTipsWindow : MonoBehaviour
 	public void showNews(string news)
 	{
         int childCount = transform.childCount;
-        bool isHave = false;
+        bool isReused = false;
         for (int i = 0; i < childCount; i++)
         {
             if (!transform.GetChild(i).gameObject.activeSelf)
             {
                 transform.GetChild(i).gameObject.SetActive(true);
                 transform.GetChild(i).GetComponent<commonTips>().showNews(news);
-                isHave = true;
+                isReused = true;
                 break;
             }
         }
 
-        if (isHave)
+        if (isReused)
             return;
 
-        GameObject w = (GameObject)Instantiate(Resources.Load("Prefabs/commonTipsItem"), Vector3.zero, Quaternion.identity);
-        w.transform.SetParent(transform);
-        w.transform.localPosition = Vector3.zero;
-        w.transform.localScale = Vector3.one;
+        GameObject tipsItem = (GameObject)Instantiate(Resources.Load("Prefabs/commonTipsItem"), Vector3.zero, Quaternion.identity);
+        tipsItem.transform.SetParent(transform);
+        tipsItem.transform.localPosition = Vector3.zero;
+        tipsItem.transform.localScale = Vector3.one;
 
-        w.GetComponent<commonTips>().showNews(news);
+        tipsItem.GetComponent<commonTips>().showNews(news);
     }
 }
