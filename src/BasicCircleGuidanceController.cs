@@ -78,8 +78,7 @@ public class BasicCircleGuidanceController : MonoBehaviour
             }
             float x = _currentOffsetX - lengthX * per;
             float y = _currentOffsetY - lengthY * per;
-            Vector2 size = new Vector2(x, y);
-            mask.GetComponent<RectTransform>().sizeDelta = size;
+            mask.GetComponent<RectTransform>().sizeDelta = new Vector2(x, y);
             yield return 0;
         }
         mask.GetComponent<RectTransform>().sizeDelta = new Vector2(_targetOffsetX, _targetOffsetY);
