@@ -180,42 +180,42 @@ public class turnTableWindow : MonoBehaviour
     /// </summary>
     private void OnRandomClick()
     {
-        float tmp = 0;
+        float weightSum = 0;
         List<turnTableRewardData> dataList = Sy_JsonData.GetTurnTableRewardDataList();
         for (int i = 0; i < dataList.Count; i++)
         {
             if (braleTecData.Get_turnTable_Double() && dataList[i].id == 9001)
                 continue;
             
-            tmp += dataList[i].weight;
+            weightSum += dataList[i].weight;
         }
         
         // With weights 10, 30, 60 the total is 100 and r = 35 selects the second entry, the first
         // whose running sum exceeds r.
-        float r = UnityEngine.Random.Range(0f, tmp);
+        float r = UnityEngine.Random.Range(0f, weightSum);
 
-        tmp = 0;
+        weightSum = 0;
         
-        int num = 0;
+        int pickedIndex = 0;
         for (int i = 0; i < dataList.Count; i++)
         {
             if (braleTecData.Get_turnTable_Double() && dataList[i].id == 9001)
                 continue;
              
-            tmp += dataList[i].weight;
-            if (tmp > r)
+            weightSum += dataList[i].weight;
+            if (weightSum > r)
             {
                 // If nothing exceeds r, the index stays at 0 and the first table entry is paid.
-                num = i;
+                pickedIndex = i;
                 break;
             }
         }
 
-        endTurnData = dataList[num];
+        endTurnData = dataList[pickedIndex];
         
         // Each entry's list index is its sector on the wheel, 45 degrees apart, so the table order
         // must match the wheel art.
-        EndAngle = num * 45;
+        EndAngle = pickedIndex * 45;
         
         CurState = State.Prepared;
     }
@@ -335,40 +335,40 @@ public class turnTableWindow : MonoBehaviour
         {
             case 1001:
             {
-                    int num = 1;
+                    int lifeNum = 1;
                     if (braleTecData.Get_turnTable_Double())
                     {
-                        num *= 2;
+                        lifeNum *= 2;
                         braleTecData.set_turnTable_Double(false);
                     }
                     
-                    InitScriptName.InitScript.Instance.AddLife(num);
+                    InitScriptName.InitScript.Instance.AddLife(lifeNum);
                     MenuManager.Instance.showReward(0);
             }
                 break;
             case 1002:
             {
-                    int num = 2;
+                    int lifeNum = 2;
                     if (braleTecData.Get_turnTable_Double())
                     {
-                        num *= 2;
+                        lifeNum *= 2;
                         braleTecData.set_turnTable_Double(false);
                     }
                     
-                    InitScriptName.InitScript.Instance.AddLife(num);
+                    InitScriptName.InitScript.Instance.AddLife(lifeNum);
                     MenuManager.Instance.showReward(1);
             }
                 break;
             case 1003:
             {
-                    int num = 3;
+                    int lifeNum = 3;
                     if (braleTecData.Get_turnTable_Double())
                     {
-                        num *= 2;
+                        lifeNum *= 2;
                         braleTecData.set_turnTable_Double(false);
                     }
                     
-                    InitScriptName.InitScript.Instance.AddLife(num);
+                    InitScriptName.InitScript.Instance.AddLife(lifeNum);
                     MenuManager.Instance.showReward(2);
             }
                 break;
@@ -385,8 +385,8 @@ public class turnTableWindow : MonoBehaviour
 
                     // The cash is passed through saveLineCash before it is credited, and the
                     // wallet record holds that returned amount.
-                    float a = braleTecData.saveLineCash(cash);
-                    addCash(a);
+                    float savedCash = braleTecData.saveLineCash(cash);
+                    addCash(savedCash);
             }
                 break;
             case 2002:
@@ -398,33 +398,33 @@ public class turnTableWindow : MonoBehaviour
                         braleTecData.set_turnTable_Double(false);
                     }
                     
-                    float a = braleTecData.saveLineCash(cash);
-                    addCash(a);
+                    float savedCash = braleTecData.saveLineCash(cash);
+                    addCash(savedCash);
             }
                 break;
             case 4001:
             {
-                    int num = 1;
+                    int boostNum = 1;
                     if (braleTecData.Get_turnTable_Double())
                     {
-                        num *= 2;
+                        boostNum *= 2;
                         braleTecData.set_turnTable_Double(false);
                     }
                     
-                    braleTecData.addBoostNum(0, num);
+                    braleTecData.addBoostNum(0, boostNum);
                     MenuManager.Instance.showReward(3);
             }
                 break;
             case 4002:
             {
-                    int num = 1;
+                    int boostNum = 1;
                     if (braleTecData.Get_turnTable_Double())
                     {
-                        num *= 2;
+                        boostNum *= 2;
                         braleTecData.set_turnTable_Double(false);
                     }
                     
-                    braleTecData.addBoostNum(1, num);
+                    braleTecData.addBoostNum(1, boostNum);
                     MenuManager.Instance.showReward(4);
             }
                 break;
@@ -446,12 +446,12 @@ public class turnTableWindow : MonoBehaviour
     /// <summary>
     /// Credits the cash, logs a wallet entry with the local time, and opens the cash popup.
     /// </summary>
-    private void addCash(float num)
+    private void addCash(float cashNum)
     {
-        braleTecData.addCash(num);
+        braleTecData.addCash(cashNum);
                 
         walletData data = new walletData();
-        data.cashNum = num;
+        data.cashNum = cashNum;
         data.type = "转盘红包";
         DateTime dn = DateTime.Now;
         dn = dn.ToLocalTime();
