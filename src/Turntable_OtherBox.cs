@@ -75,18 +75,18 @@ public class Turntable_OtherBox : MonoBehaviour
         }
         braleTecData.turnTable_OtherBoxComplete(id);
         //获取红包奖励
-        float num = braleTecData.saveLineCash(RewardNum);
-        addCash(num);
+        float cashNum = braleTecData.saveLineCash(RewardNum);
+        addCash(cashNum);
         // Refreshes the turntable so every box redraws its new state.
         MenuManager.Instance.changeTurnTable();
     }
 
-    void addCash(float num)
+    void addCash(float cashNum)
     {
-        braleTecData.addCash(num);
+        braleTecData.addCash(cashNum);
         walletData data = new walletData
         {
-            cashNum = num,
+            cashNum = cashNum,
             type = "转盘宝箱"
         };
         System.DateTime currentTime = System.DateTime.Now;
