@@ -81,15 +81,15 @@ public class ClickRewardWindow : MonoBehaviour
         {
             if (!isWait)
             {
-                int addNumTmp = 1;
+                int tapNum = 1;
                 bool isStrike = false;
                 if (Random.Range(0, 1f) < 0.1)
                 {
-                    addNumTmp *= 2;
+                    tapNum *= 2;
                     isStrike = true;
                 }
 
-                addNum += addNumTmp;
+                addNum += tapNum;
 
                 changeFillAmount();
 
@@ -165,17 +165,17 @@ public class ClickRewardWindow : MonoBehaviour
     {
         if (addNum < (inputRewardNumList[0]))
         {
-            Imgprogress.fillAmount = (float)addNum / (float)inputRewardNumList[0] * (fillAmountList[0]);
+            Imgprogress.fillAmount = (float)addNum / inputRewardNumList[0] * (fillAmountList[0]);
         }
         else if (addNum < (inputRewardNumList[1]))
         {
             int baseIndex = 0;
             int toIndex = 1;
 
-            int addNumTmp = addNum - inputRewardNumList[baseIndex];
-            int IndexToIndexNum = inputRewardNumList[toIndex] - inputRewardNumList[baseIndex];
+            int segmentProgress = addNum - inputRewardNumList[baseIndex];
+            int segmentLength = inputRewardNumList[toIndex] - inputRewardNumList[baseIndex];
 
-            Imgprogress.fillAmount = (float)addNumTmp / (float)IndexToIndexNum * (fillAmountList[toIndex] - fillAmountList[baseIndex]) + (fillAmountList[baseIndex]);
+            Imgprogress.fillAmount = (float)segmentProgress / segmentLength * (fillAmountList[toIndex] - fillAmountList[baseIndex]) + (fillAmountList[baseIndex]);
 
         }
         else if (addNum < (inputRewardNumList[2]))
@@ -183,10 +183,10 @@ public class ClickRewardWindow : MonoBehaviour
             int baseIndex = 1;
             int toIndex = 2;
 
-            int addNumTmp = addNum - inputRewardNumList[baseIndex];
-            int IndexToIndexNum = inputRewardNumList[toIndex] - inputRewardNumList[baseIndex];
+            int segmentProgress = addNum - inputRewardNumList[baseIndex];
+            int segmentLength = inputRewardNumList[toIndex] - inputRewardNumList[baseIndex];
 
-            Imgprogress.fillAmount = (float)addNumTmp / (float)IndexToIndexNum * (fillAmountList[toIndex] - fillAmountList[baseIndex]) + (fillAmountList[baseIndex]);
+            Imgprogress.fillAmount = (float)segmentProgress / segmentLength * (fillAmountList[toIndex] - fillAmountList[baseIndex]) + (fillAmountList[baseIndex]);
         }
         else
         {
@@ -260,20 +260,20 @@ public class ClickRewardWindow : MonoBehaviour
         }
         else if (addNum < (inputRewardNumList[1]))
         {
-            float lifeNum = 1;
-            InitScriptName.InitScript.Instance.AddLife((int)lifeNum);
+            int lifeNum = 1;
+            InitScriptName.InitScript.Instance.AddLife(lifeNum);
             MenuManager.Instance.showReward(0);
         }
         else if (addNum < (inputRewardNumList[2]))
         {
-            float lifeNum = 2;
-            InitScriptName.InitScript.Instance.AddLife((int)lifeNum);
+            int lifeNum = 2;
+            InitScriptName.InitScript.Instance.AddLife(lifeNum);
             MenuManager.Instance.showReward(1);
         }
         else
         {
-            float lifeNum = 2;
-            InitScriptName.InitScript.Instance.AddLife((int)lifeNum);
+            int lifeNum = 2;
+            InitScriptName.InitScript.Instance.AddLife(lifeNum);
             float cashNum = braleTecData.saveLineCash(braleTecData.calculation_TurnTable_Cash(false));
             MenuManager.Instance.showReward_Sp1(cashNum);
         }
