@@ -63,8 +63,7 @@ public class cashWindow : MonoBehaviour
         lbTopCashNum.text = braleTecData.getCash().ToString("0.00") + "元";
         System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
         stringBuilder.Append(' ', lbRedPackNum.text.Length * 2);
-        string cashNumTipsStr = "获得 " + stringBuilder.ToString() + " 红包";
-        lbRedPackNumTip.text = cashNumTipsStr;
+        lbRedPackNumTip.text = "获得 " + stringBuilder.ToString() + " 红包";
 
         TopuserName.text = braleTecData.myUserInfo().nickName;
         if (MenuManager.headImg != null)
@@ -75,12 +74,12 @@ public class cashWindow : MonoBehaviour
 
     public void CloseWindow()
     {
-        int maxNum = 20;
+        int redPackCount = 20;
         tipsBg.gameObject.SetActive(false);
         GetComponent<Image>().enabled = false;
         redPackList.Clear();
         epObj = UIUserInfo._ins.cashText.gameObject;
-        for (int i = 0; i < maxNum; i++)
+        for (int i = 0; i < redPackCount; i++)
         {
             GameObject redPack = (GameObject)Instantiate(Resources.Load("Prefabs/redPackAni"), Vector3.zero, Quaternion.identity);
             redPack.transform.SetParent(this.transform);
@@ -98,7 +97,7 @@ public class cashWindow : MonoBehaviour
                 Random.Range(-max_move_W / 2, max_move_W / 2), 0)
                 , "time", speed, "easetype", iTween.EaseType.linear));
 
-            if (i == maxNum - 1)
+            if (i == redPackCount - 1)
             {
                 Invoke("MoveToTop", speed);
             }
