@@ -11,7 +11,7 @@ public class GetRedPackCash : MonoBehaviour
     private float addCashNum;
     private float addDoubleCashNum;
 
-    private OpenRedPackWindowData _ORPWD;
+    private OpenRedPackWindowData _redPackData;
     // Start is called before the first frame update
     void Start()
     {
@@ -25,10 +25,10 @@ public class GetRedPackCash : MonoBehaviour
             return;
         }
 
-        _ORPWD = braleTecCommonData.myOpenRedPackWindowData[0];
+        _redPackData = braleTecCommonData.myOpenRedPackWindowData[0];
         braleTecCommonData.myOpenRedPackWindowData.RemoveAt(0);
 
-        if (_ORPWD.isDouble)
+        if (_redPackData.isDouble)
         {
             addCashNum = braleTecData.saveLineCash(braleTecData.calculationCash());
             addDoubleCashNum = braleTecData.getCashPower() * addCashNum;
@@ -91,7 +91,7 @@ public class GetRedPackCash : MonoBehaviour
                     AsMgr.ins.statisticalYMEvents("video_fallhongbao_success", "1");
                 }
 
-                if (_ORPWD.name == "领红包")
+                if (_redPackData.name == "领红包")
                 {
                     braleTecDayMissonData.addDay_MissonData("linghongbao");
 
@@ -99,7 +99,7 @@ public class GetRedPackCash : MonoBehaviour
 
                     braleTecQuickRedPackData.userQuickRedPackTime();
                 }
-                else if (_ORPWD.name == "泡泡红包")
+                else if (_redPackData.name == "泡泡红包")
                 {
                     braleTecData.addPopoRedPack(-1);
                     braleTecCommonData.popoCash = 0;
@@ -110,14 +110,14 @@ public class GetRedPackCash : MonoBehaviour
         }
     }
 
-    private void addCash(float num)
+    private void addCash(float cashNum)
     {
-        braleTecData.addCash(num);
+        braleTecData.addCash(cashNum);
 
 
         walletData newWalletData = new walletData();
-        newWalletData.cashNum = num;
-        newWalletData.type = _ORPWD.name;
+        newWalletData.cashNum = cashNum;
+        newWalletData.type = _redPackData.name;
         System.DateTime aDate = System.DateTime.Now;
         aDate = aDate.ToLocalTime();
         newWalletData.DataTime = aDate.ToString();
