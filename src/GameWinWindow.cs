@@ -101,13 +101,13 @@ public class GameWinWindow : MonoBehaviour
     }
 
 
-    private void addCash(float num)
+    private void addCash(float cashNum)
     {
-        braleTecData.addCash(num);
+        braleTecData.addCash(cashNum);
         braleTecCommonData.isLevelComplete = true;
 
         walletData newWalletData = new walletData();
-        newWalletData.cashNum = num;
+        newWalletData.cashNum = cashNum;
         newWalletData.type = "闯关红包";
         System.DateTime aDate = System.DateTime.Now;
         aDate = aDate.ToLocalTime();
