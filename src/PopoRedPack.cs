@@ -36,8 +36,8 @@ public class PopoRedPack : MonoBehaviour
 
     void showbtnPopo()
     {
-        float tmp = Random.Range(0.0f, 1.0f);
-        if (tmp < 0.5f)
+        float sideRoll = Random.Range(0.0f, 1.0f);
+        if (sideRoll < 0.5f)
         {
             isleft = true;
         }
