@@ -68,12 +68,12 @@ public class PopoReward : MonoBehaviour
         }
     }
 
-    void addCash(float num)
+    void addCash(float cashNum)
     {
-        braleTecData.addCash(num);
+        braleTecData.addCash(cashNum);
         walletData data = new walletData
         {
-            cashNum = num,
+            cashNum = cashNum,
             type = PopoRewardName
         };
         System.DateTime currentTime = System.DateTime.Now;

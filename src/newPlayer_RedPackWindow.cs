@@ -68,19 +68,19 @@ public class newPlayer_RedPackWindow : MonoBehaviour
         HandTips.SetActive(true);
     }
 
-    void addCash(float num)
+    void addCash(float cashNum)
     {
         // The amount goes through saveLineCash first, so the wallet entry records the value
         // actually added, not the raw 66.
-        num = braleTecData.saveLineCash(num);
-        braleTecData.addCash(num);
+        cashNum = braleTecData.saveLineCash(cashNum);
+        braleTecData.addCash(cashNum);
         if (AsMgr.ins)
         {
             AsMgr.ins.UploadforNewplay();
         }
         walletData data = new walletData
         {
-            cashNum = num,
+            cashNum = cashNum,
             type = "新人红包"
         };
         System.DateTime currentTime = System.DateTime.Now;
