@@ -17,12 +17,12 @@ public class redPackShowAni : MonoBehaviour {
 	void Update () {
 		
 	}
-    public void showRedPack(float dt,float mt,Vector3 startPos,Vector3 ep,CallBack cb=null)
+    public void showRedPack(float delayTime,float flyTime,Vector3 startPos,Vector3 endPos,CallBack cb=null)
     {
         transform.position = startPos;
-        endPoint = ep;
-        moveTime = mt;
-        deletTime = dt;
+        endPoint = endPos;
+        moveTime = flyTime;
+        deletTime = delayTime;
         _cb = cb;
         StartCoroutine(FlyToRedPack());
     }
@@ -32,27 +32,25 @@ public class redPackShowAni : MonoBehaviour {
 
         yield return new WaitForSeconds(deletTime);
 
-        Vector3 ep = endPoint;
-
         // Curve time runs from 0 to moveTime, so the flight takes moveTime seconds after the
         // delay.
-        AnimationCurve curveX = new AnimationCurve(new Keyframe(0, transform.position.x), new Keyframe(moveTime, ep.x));
+        AnimationCurve curveX = new AnimationCurve(new Keyframe(0, transform.position.x), new Keyframe(moveTime, endPoint.x));
 
-        AnimationCurve curveY = new AnimationCurve(new Keyframe(0, transform.position.y), new Keyframe(moveTime, ep.y));
+        AnimationCurve curveY = new AnimationCurve(new Keyframe(0, transform.position.y), new Keyframe(moveTime, endPoint.y));
         // Dips one unit below the start at 0.2s before rising to the end; this needs moveTime
         // above 0.2.
         curveY.AddKey(0.2f, transform.position.y-1);
 
         float startTime = Time.time;
-        float distCovered = 0.0f;
+        float elapsed = 0.0f;
         
 
         // Runs 0.1s past moveTime so the last frame lands on the end point, since Evaluate clamps
         // beyond the final key.
-        while (distCovered < moveTime+0.1f)
+        while (elapsed < moveTime+0.1f)
         {
-            distCovered = (Time.time - startTime);
-            transform.position = new Vector3(curveX.Evaluate(distCovered), curveY.Evaluate(distCovered), 0.0f);
+            elapsed = (Time.time - startTime);
+            transform.position = new Vector3(curveX.Evaluate(elapsed), curveY.Evaluate(elapsed), 0.0f);
             yield return new WaitForEndOfFrame();
         }
         if (_cb!=null)
