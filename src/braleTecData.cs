@@ -154,7 +154,7 @@ public class braleTecData : MonoBehaviour {
     public static void levelUp()
     {
         showLevel++;
-        PlayerPrefs.SetInt("QMPPL_OpenLevel", (showLevel - 1) % 100 + 1);
+        PlayerPrefs.SetInt("QMPPL_OpenLevel", (showLevel - 1) % maxLevel + 1);
 
         PlayerPrefs.SetInt("QMPPL_ShowLevel", showLevel);
     }
@@ -175,14 +175,14 @@ public class braleTecData : MonoBehaviour {
     /// <summary>
     /// 增加现金
     /// </summary>
-    /// <param name="num"></param>
-    public static void addCash(float num)
+    /// <param name="amount"></param>
+    public static void addCash(float amount)
     {
         if (myData == null)
         {
             return;
         }
-        myData.cash = myData.cash + num;
+        myData.cash = myData.cash + amount;
         myData.cash = (float)Math.Round(myData.cash, 3);
         cashPower = 1;
         writeUserData();
@@ -200,14 +200,14 @@ public class braleTecData : MonoBehaviour {
     /// <summary>
     /// 减少现金 提现界面会用
     /// </summary>
-    /// <param name="num"></param>
-    public static void tixianCash(float num)
+    /// <param name="amount"></param>
+    public static void tixianCash(float amount)
     {
         if (myData == null)
         {
             return;
         }
-        myData.cash = myData.cash - num;
+        myData.cash = myData.cash - amount;
         writeUserData();
       
      }
@@ -224,11 +224,9 @@ public class braleTecData : MonoBehaviour {
             return 0;
         }
 
-        float num = 0;
-
-        num = ((float)range_saveMax(70, 100))/100;
+        float ratio = ((float)range_saveMax(70, 100))/100;
         cashPower = 1;
-        return num;
+        return ratio;
     }
 
     //  求取一个范围介质
@@ -288,10 +286,10 @@ public class braleTecData : MonoBehaviour {
     /// <summary>
     /// 添加红包领取进度
     /// </summary>
-    /// <param name="num"></param>
-    public static void addMissonSpeed(int num)
+    /// <param name="amount"></param>
+    public static void addMissonSpeed(int amount)
     {
-        myData.missonSpeed = myData.missonSpeed + num;
+        myData.missonSpeed = myData.missonSpeed + amount;
         
         if(AsMgr.ins!=null)
             AsMgr.ins.statisticalYMEvents("haoli_jindu", myData.missonSpeed.ToString());
@@ -519,9 +517,9 @@ public class braleTecData : MonoBehaviour {
     public static void turnTable_OtherBoxComplete(int id)
     {
         bool isadd = false;
-        foreach (int index in myData.myTurnTableData.OtherBoxs)
+        foreach (int boxId in myData.myTurnTableData.OtherBoxs)
         {
-            if (index == id)
+            if (boxId == id)
             {
                 isadd = true;
                 break;
@@ -542,9 +540,9 @@ public class braleTecData : MonoBehaviour {
     {
         bool havePass = false;
 
-        foreach (int index in myData.myTurnTableData.OtherBoxs)
+        foreach (int boxId in myData.myTurnTableData.OtherBoxs)
         {
-            if (index == id)
+            if (boxId == id)
             {
                 havePass = true;
             }
@@ -565,17 +563,15 @@ public class braleTecData : MonoBehaviour {
             return 0;
         }
 
-        float num = 0;
-
-        num = ((float)range_saveMax(70, 100)) / 100;
+        float ratio = ((float)range_saveMax(70, 100)) / 100;
         cashPower = 1;
-        return num;
+        return ratio;
     }
 
     // 增加道具数量
-    public static void addBoostNum(int id,int num)
+    public static void addBoostNum(int id,int count)
     {
-        myData.BoostNum[id] = myData.BoostNum[id] + num;
+        myData.BoostNum[id] = myData.BoostNum[id] + count;
         writeUserData();
     }
 
@@ -600,10 +596,10 @@ public class braleTecData : MonoBehaviour {
     /// <summary>
     /// 获取popo红包数量
     /// </summary>
-    /// <param name="num"></param>
-    public static void addPopoRedPack(int num)
+    /// <param name="count"></param>
+    public static void addPopoRedPack(int count)
     {
-        myData.PopoRedPack += num;
+        myData.PopoRedPack += count;
         if(myData.PopoRedPack >= braleTecCommonData.maxPopoRedPack)
         {
             myData.PopoRedPack = braleTecCommonData.maxPopoRedPack;
@@ -651,7 +647,7 @@ public class braleTecData : MonoBehaviour {
 
         if (json.ContainsKey("cash"))
         {
-            data.cash =(float) json.GetFloat("cash");
+            data.cash = json.GetFloat("cash");
         }
 
         if (json.ContainsKey("everyDay_VideoAD"))
@@ -691,8 +687,8 @@ public class braleTecData : MonoBehaviour {
             newBoostNum.Clear();
             foreach(var item in json.GetJsonArray("BoostNum"))
             {
-                int num = ((JsonObject)item).GetInt("num");
-                newBoostNum.Add(num);
+                int boostCount = ((JsonObject)item).GetInt("num");
+                newBoostNum.Add(boostCount);
             }
         }
 
@@ -747,21 +743,21 @@ public class braleTecData : MonoBehaviour {
         turnTableData table = new turnTableData();
         if (json.ContainsKey("myTurnTableData"))
         {
-            JsonObject json_signinData = json.GetJsonObject("myTurnTableData");
+            JsonObject json_turnTable = json.GetJsonObject("myTurnTableData");
 
-            table.isDouble = json_signinData.GetInt("isDouble");
-            table.processNum = json_signinData.GetInt("processNum");
-            table.QuanNum = json_signinData.GetInt("QuanNum");
-            table.AdProcess = json_signinData.GetInt("AdProcess");
+            table.isDouble = json_turnTable.GetInt("isDouble");
+            table.processNum = json_turnTable.GetInt("processNum");
+            table.QuanNum = json_turnTable.GetInt("QuanNum");
+            table.AdProcess = json_turnTable.GetInt("AdProcess");
             // OtherBoxs must exist whenever myTurnTableData exists; this save always writes both
             // together.
-            List<int> OtherTable = new List<int>();
-            foreach (var item in json_signinData.GetJsonArray("OtherBoxs"))
+            List<int> otherBoxs = new List<int>();
+            foreach (var item in json_turnTable.GetJsonArray("OtherBoxs"))
             {
-                int num = ((JsonObject)item).GetInt("num");
-                OtherTable.Add(num);
+                int boxId = ((JsonObject)item).GetInt("num");
+                otherBoxs.Add(boxId);
             }
-            table.OtherBoxs = OtherTable;
+            table.OtherBoxs = otherBoxs;
 
         }
         data.myTurnTableData = table;
@@ -786,7 +782,7 @@ public class braleTecData : MonoBehaviour {
 
         json.Add("everyDay_VideoAD", myData.everyDay_VideoAD);
 
-        json.Add("cash", (float)myData.cash);
+        json.Add("cash", myData.cash);
 
         json.Add("missonSpeed", myData.missonSpeed);
 
@@ -798,15 +794,15 @@ public class braleTecData : MonoBehaviour {
         json.Add("PopoRedPack", myData.PopoRedPack);
 
         //道具数量
-        JsonArray num_1 = new JsonArray();
+        JsonArray boostArray = new JsonArray();
         // Each boost count is wrapped as {"num": n}, the shape readUserData expects.
-        foreach(int num in myData.BoostNum)
+        foreach(int boostCount in myData.BoostNum)
         {
-            JsonObject num_2 = new JsonObject();
-            num_2.Add("num",num);
-            num_1.Add(num_2);
+            JsonObject boostJson = new JsonObject();
+            boostJson.Add("num",boostCount);
+            boostArray.Add(boostJson);
         }
-        json.Add("BoostNum", num_1);
+        json.Add("BoostNum", boostArray);
 
         // userinfo
         JsonObject info = new JsonObject();
@@ -833,11 +829,11 @@ public class braleTecData : MonoBehaviour {
         JsonArray Json_pass = new JsonArray();
         foreach (missonPassData data in passData)
         {
-            JsonObject passmyData = new JsonObject();
-            passmyData.Add("day", data.day);
-            passmyData.Add("order", data.order);
+            JsonObject passJson = new JsonObject();
+            passJson.Add("day", data.day);
+            passJson.Add("order", data.order);
 
-            Json_pass.Add(passmyData);
+            Json_pass.Add(passJson);
         }
 
         json.Add("myPassData", Json_pass);
@@ -853,10 +849,10 @@ public class braleTecData : MonoBehaviour {
 
         JsonArray Json_turn = new JsonArray();
 
-        foreach (int index in myData.myTurnTableData.OtherBoxs)
+        foreach (int boxId in myData.myTurnTableData.OtherBoxs)
         {
             JsonObject data = new JsonObject();
-            data.Add("num", index);
+            data.Add("num", boxId);
             Json_turn.Add(data);
         }
 
@@ -864,9 +860,7 @@ public class braleTecData : MonoBehaviour {
 
         json.Add("myTurnTableData", turn);
 
-        string data_1 = json.ToString();
-
-        PlayerPrefs.SetString(dataUrl, data_1);
+        PlayerPrefs.SetString(dataUrl, json.ToString());
     }
 
 
