@@ -109,11 +109,11 @@ public class braleTecCommonData
             JsonObject dayJson = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(BaiscSetting_dataUrl));
             if (dayJson.ContainsKey("setting_Time"))
             {
-                string num = dayJson.GetString("setting_Time");
-                Debug.Log("@@____" + num + "/" + setting_Time);
+                string savedTime = dayJson.GetString("setting_Time");
+                Debug.Log("@@____" + savedTime + "/" + setting_Time);
                 // A null date is rebuilt from today and counts as a new day, but unlike the branch
                 // below it does not run DataUpdate.
-                if (num == null)
+                if (savedTime == null)
                 {
                     PlayerPrefs.DeleteKey(BaiscSetting_dataUrl);
                     WriteSetData(setting_Time);
@@ -123,7 +123,7 @@ public class braleTecCommonData
                 {
                     // Plain string comparison of day strings, so a change of device culture also
                     // counts as a new day.
-                    if (num.Equals(setting_Time) == false)
+                    if (savedTime.Equals(setting_Time) == false)
                     {
                         JsonObject baiscSettingJson = new JsonObject();
                         baiscSettingJson.Add("setting_Time", setting_Time);
