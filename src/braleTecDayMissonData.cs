@@ -49,15 +49,15 @@ public class braleTecDayMissonData : MonoBehaviour
     {
 
         JsonArray json = new JsonArray();
-        foreach (Day_MissonData myData in myDayMissonDataList)
+        foreach (Day_MissonData dayData in myDayMissonDataList)
         {
 
             JsonObject jsonData = new JsonObject();
-            jsonData.Add("fuli", myData.fuli);
-            jsonData.Add("tiaozhan", myData.tiaozhan);
-            jsonData.Add("shipin", myData.shipin);
-            jsonData.Add("zuanpan", myData.zuanpan);
-            jsonData.Add("linghongbao", myData.linghongbao);
+            jsonData.Add("fuli", dayData.fuli);
+            jsonData.Add("tiaozhan", dayData.tiaozhan);
+            jsonData.Add("shipin", dayData.shipin);
+            jsonData.Add("zuanpan", dayData.zuanpan);
+            jsonData.Add("linghongbao", dayData.linghongbao);
             json.Add(jsonData);
         }
 
@@ -116,27 +116,27 @@ public class braleTecDayMissonData : MonoBehaviour
     {
         if (day < myDayMissonDataList.Count)
         {
-            int num = 0;
+            int count = 0;
             switch (type)
             {
                 case "tiaozhan":
-                    num = myDayMissonDataList[day].tiaozhan;
+                    count = myDayMissonDataList[day].tiaozhan;
                     break;
                 case "shipin":
-                    num = myDayMissonDataList[day].shipin;
+                    count = myDayMissonDataList[day].shipin;
                     break;
                 case "zuanpan":
-                    num = myDayMissonDataList[day].zuanpan;
+                    count = myDayMissonDataList[day].zuanpan;
                     break;
                 case "fuli":
-                    num = myDayMissonDataList[day].fuli;
+                    count = myDayMissonDataList[day].fuli;
                     break;
                 case "linghongbao":
-                    num = myDayMissonDataList[day].linghongbao;
+                    count = myDayMissonDataList[day].linghongbao;
                     break;
             }
 
-            return num;
+            return count;
         }
         return 0;
     }
