@@ -52,10 +52,7 @@ public class braleTecTixianData : MonoBehaviour
             {
                 JsonObject jsonObject = obj as JsonObject;
                 
-                int ID = 0;
-                ID = jsonObject.GetInt("ID");
-                
-                DemoData.Add(ID);
+                DemoData.Add(jsonObject.GetInt("ID"));
             }
         }
         
@@ -67,11 +64,11 @@ public class braleTecTixianData : MonoBehaviour
     {
         JsonArray jsonArray = new JsonArray();
 
-        foreach (int key in myTixianDemoData)
+        foreach (int passState in myTixianDemoData)
         {
             JsonObject jsonObject = new JsonObject();
             
-            jsonObject.Add("ID", key);
+            jsonObject.Add("ID", passState);
             
             jsonArray.Add(jsonObject);
         }
