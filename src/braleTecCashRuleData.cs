@@ -76,9 +76,9 @@ public class braleTecCashRuleData : MonoBehaviour
 
     static List<CashRuleData> readData()
     {
-        List<CashRuleData> _Llist = new List<CashRuleData>();
-        JsonArray ar = SimpleJson.SimpleJson.DeserializeObject<JsonArray>(PlayerPrefs.GetString(dataUrl));
-        foreach (object data in ar)
+        List<CashRuleData> ruleList = new List<CashRuleData>();
+        JsonArray jsonArray = SimpleJson.SimpleJson.DeserializeObject<JsonArray>(PlayerPrefs.GetString(dataUrl));
+        foreach (object data in jsonArray)
         {
             JsonObject json = data as JsonObject;
             CashRuleData crd = new CashRuleData();
@@ -86,10 +86,10 @@ public class braleTecCashRuleData : MonoBehaviour
             crd.level = json.GetInt("level");
             crd.money = json.GetFloat("money");
             crd.sign_day = json.GetInt("sign_day");
-            _Llist.Add(crd);
+            ruleList.Add(crd);
         }
 
-        return _Llist;
+        return ruleList;
     }
 
     public static void writeData()
@@ -112,12 +112,12 @@ public class braleTecCashRuleData : MonoBehaviour
     {
         // An unknown id gives a default object of 99/99/10 rather than null, so callers never
         // null-check.
-        CashRuleData _data = cashRuleList.Find(cashRule => cashRule.id == id);
-        if (_data == null)
+        CashRuleData rule = cashRuleList.Find(cashRule => cashRule.id == id);
+        if (rule == null)
         {
-            _data = new CashRuleData();
+            rule = new CashRuleData();
         }
-        return _data;
+        return rule;
     }
 
     /// <summary>
