@@ -40,7 +40,7 @@ public class braleTecFuliData : MonoBehaviour {
         FuliData fulidata = new FuliData();
         JsonObject json = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(dataUrl_FLDD));
         fulidata.timeNum = json.GetInt("timeNum");
-        fulidata.PlayTime = (float)json.GetFloat("PlayTime");
+        fulidata.PlayTime = json.GetFloat("PlayTime");
         return fulidata;
     }
 

@@ -25,7 +25,7 @@ public class braleTecQuickRedPackData : MonoBehaviour {
         JsonObject json = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(dataUrl_QRPDD));
 
         data.timeNum = json.GetInt("timeNum");
-        data.PlayTime = (float)json.GetFloat("PlayTime");
+        data.PlayTime = json.GetFloat("PlayTime");
 
         return data;
     }
