@@ -23,7 +23,7 @@ public class braleTecWalletData : MonoBehaviour
     
     static List<walletData> readWalletData()
     {
-        List<walletData> DemoData = new List<walletData>();
+        List<walletData> dataList = new List<walletData>();
 
         JsonArray jsonArray = SimpleJson.SimpleJson.DeserializeObject<JsonArray>(PlayerPrefs.GetString(dataUrl_WDL));
         /*◆解析并加入初始数据*◆*◆*/
@@ -37,22 +37,22 @@ public class braleTecWalletData : MonoBehaviour
             wd.type = jsonObject.GetString("type");
             wd.DataTime = jsonObject.GetString("DataTime");
             
-            DemoData.Add(wd);
+            dataList.Add(wd);
         }
-        return DemoData;
+        return dataList;
     }
     
     static void writeWalletData()
     {
         JsonArray jsonArray = new JsonArray();
 
-        foreach (walletData key in myWalletData)
+        foreach (walletData data in myWalletData)
         {
             JsonObject jsonObject = new JsonObject();
             
-            jsonObject.Add("cashNum", key.cashNum);
-            jsonObject.Add("type", key.type);
-            jsonObject.Add("DataTime", key.DataTime);
+            jsonObject.Add("cashNum", data.cashNum);
+            jsonObject.Add("type", data.type);
+            jsonObject.Add("DataTime", data.DataTime);
             
             jsonArray.Add(jsonObject);
         }
