@@ -61,7 +61,6 @@ public class BraleTecWorkData : MonoBehaviour
             return;
         isDataUpdate = false;
 
-        var levelid = braleTecData.maxLevel;
         if (braleTecData.showLevel >= 40)
         {maxFreeTime=20;}else{maxFreeTime=3;}
         myWorkingData.OnlineTime = 0;
@@ -87,113 +86,103 @@ public class BraleTecWorkData : MonoBehaviour
         dataJson.Add("WorkingID", myWorkingData.WorkingID);
         myWorkingData.WorkingTime = workWaitTime;
         dataJson.Add("WorkingTime", myWorkingData.WorkingTime);
-        JsonArray jsonArray = new JsonArray();
+        JsonArray workingPassArray = new JsonArray();
         foreach (int i in myWorkingData.WorkingPassID)
         {
             JsonObject jsondata = new JsonObject();
             jsondata.Add("ID", i);
-            jsonArray.Add(jsondata);
+            workingPassArray.Add(jsondata);
         }
-        dataJson.Add("WorkingPassID", jsonArray);
+        dataJson.Add("WorkingPassID", workingPassArray);
         dataJson.Add("FreeAddTime", myWorkingData.FreeAddTime);
         dataJson.Add("VideoAddTime", myWorkingData.VideoAddTime);
 
         myWorkingData.FreeAddTime_WaitTime = AddWaitTime;
         dataJson.Add("FreeAddTime_WaitTime", myWorkingData.FreeAddTime_WaitTime);
 
-        JsonArray jsonArray2 = new JsonArray();
+        JsonArray missonPassArray = new JsonArray();
         foreach (int i in myWorkingData.MissonPassID)
         {
             JsonObject jsondata = new JsonObject();
             jsondata.Add("ID", i);
-            jsonArray2.Add(jsondata);
+            missonPassArray.Add(jsondata);
         }
-        dataJson.Add("MissonPassID", jsonArray2);
+        dataJson.Add("MissonPassID", missonPassArray);
 
-        JsonArray jsonArray3 = new JsonArray();
+        JsonArray missonProgressArray = new JsonArray();
         foreach (int i in myWorkingData.MissonProgressList.Keys)
         {
             JsonObject jsondata = new JsonObject();
             jsondata.Add("key", i);
             jsondata.Add("Value", myWorkingData.MissonProgressList[i]);
-            jsonArray3.Add(jsondata);
+            missonProgressArray.Add(jsondata);
         }
-        dataJson.Add("MissonProgressList", jsonArray3);
+        dataJson.Add("MissonProgressList", missonProgressArray);
 
-        var tmpString = dataJson.ToString();
-
-        PlayerPrefs.SetString(dataUrl, tmpString);
+        PlayerPrefs.SetString(dataUrl, dataJson.ToString());
     }
     private static workingData readUserData()
     {
-        workingData tmpdata = new workingData();
+        workingData savedData = new workingData();
         var dataJson = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(dataUrl));
 
         // Online and working times are stored as floats but read back with GetInt, so fractional
         // seconds are dropped on load.
-        tmpdata.OnlineTime = dataJson.GetInt("OnlineTime");
-        OnlineTime = tmpdata.OnlineTime;
-        tmpdata.Level = dataJson.GetInt("Level");
-        tmpdata.Exp = dataJson.GetInt("Exp");
-        tmpdata.WorkingID = dataJson.GetInt("WorkingID");
+        savedData.OnlineTime = dataJson.GetInt("OnlineTime");
+        OnlineTime = savedData.OnlineTime;
+        savedData.Level = dataJson.GetInt("Level");
+        savedData.Exp = dataJson.GetInt("Exp");
+        savedData.WorkingID = dataJson.GetInt("WorkingID");
 
-        tmpdata.WorkingTime = dataJson.GetInt("WorkingTime");
-        workWaitTime = tmpdata.WorkingTime;
-        List<int> WorkingPassIDTmp = new List<int>();
+        savedData.WorkingTime = dataJson.GetInt("WorkingTime");
+        workWaitTime = savedData.WorkingTime;
+        List<int> workingPassIDs = new List<int>();
         foreach (var item in dataJson.GetJsonArray("WorkingPassID"))
         {
             var dataSet = item as JsonObject;
 
-            int WorkingPassID = 0;
-
-            WorkingPassID = dataSet.GetInt("ID");
-
-            WorkingPassIDTmp.Add(WorkingPassID);
+            workingPassIDs.Add(dataSet.GetInt("ID"));
         }
-        tmpdata.WorkingPassID = WorkingPassIDTmp;
-        tmpdata.FreeAddTime = dataJson.GetInt("FreeAddTime");
-        tmpdata.VideoAddTime = dataJson.GetInt("VideoAddTime");
+        savedData.WorkingPassID = workingPassIDs;
+        savedData.FreeAddTime = dataJson.GetInt("FreeAddTime");
+        savedData.VideoAddTime = dataJson.GetInt("VideoAddTime");
 
 
-        tmpdata.FreeAddTime_WaitTime = dataJson.GetFloat("FreeAddTime_WaitTime");
-        AddWaitTime = tmpdata.FreeAddTime_WaitTime;
+        savedData.FreeAddTime_WaitTime = dataJson.GetFloat("FreeAddTime_WaitTime");
+        AddWaitTime = savedData.FreeAddTime_WaitTime;
 
-        List<int> MissonPassIDTmp = new List<int>();
+        List<int> missonPassIDs = new List<int>();
         foreach (var item in dataJson.GetJsonArray("MissonPassID"))
         {
             var dataSet = item as JsonObject;
 
-            int MissonPassID = 0;
-
-            MissonPassID = dataSet.GetInt("ID");
-
-            MissonPassIDTmp.Add(MissonPassID);
+            missonPassIDs.Add(dataSet.GetInt("ID"));
         }
-        tmpdata.MissonPassID = MissonPassIDTmp;
+        savedData.MissonPassID = missonPassIDs;
 
-        Dictionary<int, int> MissonProgressListTmp = new Dictionary<int, int>();
+        Dictionary<int, int> missonProgress = new Dictionary<int, int>();
         foreach (var item in dataJson.GetJsonArray("MissonProgressList"))
         {
             var dataSet = item as JsonObject;
 
             int key = dataSet.GetInt("key");
-            int num = dataSet.GetInt("Value");
+            int progress = dataSet.GetInt("Value");
 
             // Dictionary.Add throws on a repeated key, so the saved progress list must hold each
             // mission id once.
-            MissonProgressListTmp.Add(key, num);
+            missonProgress.Add(key, progress);
         }
-        tmpdata.MissonProgressList = MissonProgressListTmp;
-        return tmpdata;
+        savedData.MissonProgressList = missonProgress;
+        return savedData;
     }
 
     /// <summary>
     /// Points are cumulative. Level is the first table index whose exp exceeds the points; e.g.
     /// thresholds 100, 300, 600 with 350 points give level 2.
     /// </summary>
-    public static void addExp(int num)
+    public static void addExp(int points)
     {
-        myWorkingData.Exp += num;
+        myWorkingData.Exp += points;
         if (myWorkingData.Exp >= Sy_WorkJsonData.WorkLevelDataList[myWorkingData.Level].Exp)
         {
             // If points pass the last threshold, no index matches and the level stays unchanged.
@@ -266,10 +255,10 @@ public class BraleTecWorkData : MonoBehaviour
         AddWaitTime = myWorkingData.FreeAddTime_WaitTime;
         writeUserData();
     }
-    public static void SetFreeTime_WaitTime(int num)
+    public static void SetFreeTime_WaitTime(int waitTime)
     {
-        myWorkingData.FreeAddTime_WaitTime = num;
-        AddWaitTime = num;
+        myWorkingData.FreeAddTime_WaitTime = waitTime;
+        AddWaitTime = waitTime;
         writeUserData();
     }
 
@@ -398,13 +387,13 @@ public class BraleTecWorkData : MonoBehaviour
     /// <summary>
     /// Progress is changed in memory only; it persists with the next call that saves.
     /// </summary>
-    public static void AddMissonProgress(int id, int num = 1)
+    public static void AddMissonProgress(int id, int amount = 1)
     {
         if (!myWorkingData.MissonProgressList.ContainsKey(id))
         {
             myWorkingData.MissonProgressList.Add(id, 0);
         }
-        myWorkingData.MissonProgressList[id] += num;
+        myWorkingData.MissonProgressList[id] += amount;
     }
 }
 
