@@ -43,22 +43,22 @@ public class BraleTecADData : MonoBehaviour
         _playAddata.MaxWindowProgress = jsonAd.GetInt("MaxWindowProgress");
         _playAddata.show_shoot_times_fullvideo = jsonAd.GetInt("show_shoot_times_fullvideo");
         _playAddata.max_show_shoot_times_fullvideo = jsonAd.GetInt("max_show_shoot_times_fullvideo");
-        List<int> _lists = new List<int>();
+        List<int> adStrategy = new List<int>();
         // Each strategy entry is saved as {"num": n}, matching writeData.
         foreach (var Ad_JsonData in jsonAd.GetJsonArray("Ad_Strategy"))
         {
             int jsonNum = (Ad_JsonData as JsonObject).GetInt("num");
-            _lists.Add(jsonNum);
+            adStrategy.Add(jsonNum);
         }
-        _playAddata.Ad_Strategy = _lists;
+        _playAddata.Ad_Strategy = adStrategy;
 
         List<int> fullVideoIDList = new List<int>();
         // Older saved data may lack this key; it is then read as an empty list.
         if (jsonAd.ContainsKey("fullVideoIDList"))
         {
-            foreach (var Ad_JsonData in jsonAd.GetJsonArray("fullVideoIDList"))
+            foreach (var fullVideoJson in jsonAd.GetJsonArray("fullVideoIDList"))
             {
-                int jsonNum = (Ad_JsonData as JsonObject).GetInt("num");
+                int jsonNum = (fullVideoJson as JsonObject).GetInt("num");
                 fullVideoIDList.Add(jsonNum);
             }
         }
@@ -82,11 +82,11 @@ public class BraleTecADData : MonoBehaviour
         }
 
         JsonArray fullVideoIDListArray = new JsonArray();
-        foreach (var data in myData.fullVideoIDList)
+        foreach (var fullVideoID in myData.fullVideoIDList)
         {
-            JsonObject adStrategyrdJson = new JsonObject();
-            adStrategyrdJson.Add("num", data);
-            fullVideoIDListArray.Add(adStrategyrdJson);
+            JsonObject fullVideoIDJson = new JsonObject();
+            fullVideoIDJson.Add("num", fullVideoID);
+            fullVideoIDListArray.Add(fullVideoIDJson);
         }
 
         datajson.Add("Ad_Strategy", ad_StrategyArray);
@@ -103,8 +103,7 @@ public class BraleTecADData : MonoBehaviour
         datajson.Add("show_shoot_times_fullvideo", myData.show_shoot_times_fullvideo);
         datajson.Add("max_show_shoot_times_fullvideo", myData.max_show_shoot_times_fullvideo);
 
-        string json = datajson.ToString();
-        PlayerPrefs.SetString(dataUrl, json);
+        PlayerPrefs.SetString(dataUrl, datajson.ToString());
     }
 
     /// <summary>
@@ -148,15 +147,15 @@ public class BraleTecADData : MonoBehaviour
             {
                 for (int i = 0; i < fullVideoArray.Count; i++)
                 {
-                    int strategyid = int.Parse(fullVideoArray[i].ToString());
-                    fullVideoIDList.Add(strategyid);
+                    int fullVideoID = int.Parse(fullVideoArray[i].ToString());
+                    fullVideoIDList.Add(fullVideoID);
                 }
                 myData.fullVideoIDList = fullVideoIDList;
             }
         }
         if (settingData.ContainsKey("video_switch"))
         {
-            List<int> _adStrategy = new List<int>();
+            List<int> adStrategy = new List<int>();
 
             JsonArray strategy = settingData.GetJsonArray("video_switch");
             if (strategy.Count > 0)
@@ -165,9 +164,9 @@ public class BraleTecADData : MonoBehaviour
                 for (int i = 0; i < strategy.Count; i++)
                 {
                     int strategyid = int.Parse(strategy[i].ToString());
-                    _adStrategy.Add(strategyid);
+                    adStrategy.Add(strategyid);
                 }
-                myData.Ad_Strategy = _adStrategy;
+                myData.Ad_Strategy = adStrategy;
                 // The cycle restarts only when the length changes; a new list of the same length
                 // keeps its place.
                 if (myData.StrategyLength != myData.Ad_Strategy.Count)
