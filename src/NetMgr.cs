@@ -55,8 +55,7 @@ public class NetMgr : MonoBehaviour
 
             //获得响应流
             streamReceive = response.GetResponseStream();
-            Encoding encoding = Encoding.UTF8;
-            StreamReader streamReader = new StreamReader(streamReceive, encoding);
+            StreamReader streamReader = new StreamReader(streamReceive, Encoding.UTF8);
 
             //获得返回的字符串
             string retString = streamReader.ReadToEnd();
@@ -65,7 +64,7 @@ public class NetMgr : MonoBehaviour
             streamReceive.Close();
             streamReader.Dispose();
 
-            cb(retString.ToString());
+            cb(retString);
         }
         catch (WebException)
         {
@@ -132,8 +131,7 @@ public class NetMgr : MonoBehaviour
 
             //获得响应流
             streamReceive = response.GetResponseStream();
-            Encoding encoding = Encoding.UTF8;
-            StreamReader streamReader = new StreamReader(streamReceive, encoding);
+            StreamReader streamReader = new StreamReader(streamReceive, Encoding.UTF8);
 
             //获得返回的字符串
             string retString = streamReader.ReadToEnd();
@@ -142,7 +140,7 @@ public class NetMgr : MonoBehaviour
             streamReceive.Close();
             streamReader.Dispose();
 
-            cb(retString.ToString());
+            cb(retString);
 
         }
         catch (WebException ex)
@@ -186,12 +184,12 @@ public class NetMgr : MonoBehaviour
         md5Hash.Clear();
  
         // 生产16进制字符串
-        string strbuilder = "";
+        string hexString = "";
         for (int i = 0; i < hashBytes.Length; i++)
         {
-            strbuilder += Convert.ToString(hashBytes[i], 16).PadLeft(2, '0');
+            hexString += Convert.ToString(hashBytes[i], 16).PadLeft(2, '0');
         }
-        strbuilder = strbuilder.PadLeft(32, '0');
-        return strbuilder;
+        hexString = hexString.PadLeft(32, '0');
+        return hexString;
     }
 }
