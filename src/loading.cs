@@ -101,19 +101,19 @@ public class loading : MonoBehaviour
         // Local midnight of the Unix epoch, so the seconds counted from it give local-clock
         // seconds.
         DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-        long lt = (long)(DateTime.Now - startTime).TotalSeconds;
+        long elapsedSeconds = (long)(DateTime.Now - startTime).TotalSeconds;
         // Adding the seconds back gives local now; ToShortDateString keeps only the date, so two
         // calls on the same day compare equal. The format follows the device culture.
-        string dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(lt).ToShortDateString();
+        string dayString = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(elapsedSeconds).ToShortDateString();
         // Records the first-play date only while the guide is not yet done; WriteSetData never
         // overwrites an existing record.
         if (braleTecData.getNewPlayerGuide() == 0)
         {
-            braleTecCommonData.WriteSetData(dt);
+            braleTecCommonData.WriteSetData(dayString);
         }
         // A true result means the saved date differs from today; daily counters have already been
         // reset inside the call.
-        if (braleTecCommonData.isNewplayerUpload(dt))
+        if (braleTecCommonData.isNewplayerUpload(dayString))
         {
             AsMgr.ins.UploadforNewplay();
         }
@@ -131,15 +131,15 @@ public class loading : MonoBehaviour
 
         NetMgr.post("gameSetting", postData.ToString(), new CallBack<string>((string res) =>
         {
-            string json = (string)res;
+            string json = res;
             // An empty reply takes neither branch, so no date is recorded at all.
             if (json != null && json != "")
             {
-                JsonObject requestJson = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(json);
-                if (requestJson.GetInt("code") == 0)
+                JsonObject responseJson = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(json);
+                if (responseJson.GetInt("code") == 0)
                 {
-                    Debug.Log("@@___kxmcxtt____" + ((string)res).ToString());
-                    JsonObject dataReData = requestJson.GetJsonObject("data");
+                    Debug.Log("@@___kxmcxtt____" + res);
+                    JsonObject dataReData = responseJson.GetJsonObject("data");
                     if (dataReData.ContainsKey("game_setting"))
                     {
                         JsonObject game_setting = dataReData.GetJsonObject("game_setting");
@@ -173,12 +173,12 @@ public class loading : MonoBehaviour
 
                             // Same day-string format as System_gameSetting, so a saved date
                             // matches whichever source wrote it.
-                            string dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(timestemp).ToShortDateString();
+                            string dayString = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(timestemp).ToShortDateString();
                             if (braleTecData.getNewPlayerGuide() == 0)
                             {
-                                braleTecCommonData.WriteSetData(dt);
+                                braleTecCommonData.WriteSetData(dayString);
                             }
-                            if (braleTecCommonData.isNewplayerUpload(dt))
+                            if (braleTecCommonData.isNewplayerUpload(dayString))
                             {
                                 AsMgr.ins.UploadforNewplay();
                             }
