@@ -37,7 +37,7 @@ public class Sy_JsonData : MonoBehaviour
     {
         // A missing asset makes this null, and the foreach then throws.
         JsonArray missonJsonArray = DataManagerDeserializeArray(MissonJson_Url);
-        List<missonData> _llist = new List<missonData>();
+        List<missonData> missonList = new List<missonData>();
         foreach (var missonJsonData in missonJsonArray)
         {
             JsonObject missonJsonObject = missonJsonData as JsonObject;
@@ -52,30 +52,30 @@ public class Sy_JsonData : MonoBehaviour
             // The source key is "Activity"; the field is spelled activty.
             missonMyData.activty = missonJsonObject.GetInt("Activity");
 
-            _llist.Add(missonMyData);
+            missonList.Add(missonMyData);
         }
         // The list is swapped in only after every row parses, so a bad row leaves the previous
         // list in place.
-        MissonDataList = _llist;
+        MissonDataList = missonList;
     }
 
     static void readTurntableRewardData()
     {
         JsonArray turntableJsonArray = DataManagerDeserializeArray(turnTableRewardJson_Url);
-        List<turnTableRewardData> _llist = new List<turnTableRewardData>();
+        List<turnTableRewardData> rewardList = new List<turnTableRewardData>();
         foreach (var turntableJsonData in turntableJsonArray)
         {
             JsonObject turntableJsonObject = turntableJsonData as JsonObject;
-            turnTableRewardData missonMyData = new turnTableRewardData();
-            missonMyData.id = turntableJsonObject.GetInt("id");
-            missonMyData.num = turntableJsonObject.GetInt("num");
-            missonMyData.name = turntableJsonObject.GetString("name");
+            turnTableRewardData rewardData = new turnTableRewardData();
+            rewardData.id = turntableJsonObject.GetInt("id");
+            rewardData.num = turntableJsonObject.GetInt("num");
+            rewardData.name = turntableJsonObject.GetString("name");
             // Weights are stored as given; nothing here checks that they sum to any total.
-            missonMyData.weight = turntableJsonObject.GetFloat("weight");
+            rewardData.weight = turntableJsonObject.GetFloat("weight");
 
-            _llist.Add(missonMyData);
+            rewardList.Add(rewardData);
         }
-        turnTableRewardDataList = _llist;
+        turnTableRewardDataList = rewardList;
     }
 
     /// <summary>
@@ -93,23 +93,23 @@ public class Sy_JsonData : MonoBehaviour
 
     static JsonArray DataManagerDeserializeArray(string path)
     {
-        TextAsset text = Resources.Load<TextAsset>(path);
-        if (text == null)
+        TextAsset textAsset = Resources.Load<TextAsset>(path);
+        if (textAsset == null)
         {
             Debug.LogError("DataError! Path: " + path);
             return null;
         }
-        return SimpleJson.SimpleJson.DeserializeObject<JsonArray>(text.text);
+        return SimpleJson.SimpleJson.DeserializeObject<JsonArray>(textAsset.text);
     }
     static JsonObject DataManagerDeserializeObject(string path)
     {
-        TextAsset text = Resources.Load<TextAsset>(path);
-        if (text == null)
+        TextAsset textAsset = Resources.Load<TextAsset>(path);
+        if (textAsset == null)
         {
             Debug.LogError("DataError! Path: " + path);
             return null;
         }
-        return SimpleJson.SimpleJson.DeserializeObject<JsonObject>(text.text);
+        return SimpleJson.SimpleJson.DeserializeObject<JsonObject>(textAsset.text);
     }
 
 }
