@@ -27,65 +27,65 @@ public class Sy_WorkJsonData : MonoBehaviour
 
     private static void readLevelData()
     {
-       var JsonDaya = DataManagerDeserializeArray(WorkLevel_Url);
+       var levelJsonArray = DataManagerDeserializeArray(WorkLevel_Url);
 
         var list = new List<walletLevel>();
 
         // A missing asset makes the loader return null, and iterating it here then throws; the
         // tables are expected to be present.
-        foreach (var data in JsonDaya)
+        foreach (var data in levelJsonArray)
         {
             var dataSet = data as JsonObject;
 
-            var tmpData = new walletLevel();
+            var walletLevelData = new walletLevel();
 
             // Each row's exp is read elsewhere as the cumulative points that end that level, so
             // rows must be ordered by rising exp.
-            tmpData.Level = dataSet.GetInt("level");
-            tmpData.Exp = dataSet.GetInt("exp");
-            tmpData.tixian = dataSet.GetFloat("tixian");
-            list.Add(tmpData);
+            walletLevelData.Level = dataSet.GetInt("level");
+            walletLevelData.Exp = dataSet.GetInt("exp");
+            walletLevelData.tixian = dataSet.GetFloat("tixian");
+            list.Add(walletLevelData);
         }
 
         WorkLevelDataList = list;
     }
     private static void readMissonData()
     {
-        var JsonDaya = DataManagerDeserializeArray(WorkMisson_Url);
+        var missonJsonArray = DataManagerDeserializeArray(WorkMisson_Url);
 
         var list = new List<walletMisson>();
 
-        foreach (var data in JsonDaya)
+        foreach (var data in missonJsonArray)
         {
             var dataSet = data as JsonObject;
 
-            var tmpData = new walletMisson();
+            var walletMissonData = new walletMisson();
 
             // The JSON keys "mission" and "MaxTime" differ in spelling and case from the field
             // names; keep them matching the data files.
-            tmpData.misson = dataSet.GetString("mission");
-            tmpData.maxTime= dataSet.GetInt("MaxTime");
-            tmpData.walletNum = dataSet.GetInt("walletNum");
-            list.Add(tmpData);
+            walletMissonData.misson = dataSet.GetString("mission");
+            walletMissonData.maxTime= dataSet.GetInt("MaxTime");
+            walletMissonData.walletNum = dataSet.GetInt("walletNum");
+            list.Add(walletMissonData);
         }
 
         WorkMissonDataList = list;
     }
     private static void readContentData()
     {
-        var JsonDaya = DataManagerDeserializeArray(WorkContent_Url);
+        var workJsonArray = DataManagerDeserializeArray(WorkContent_Url);
 
         var list = new List<walletWork>();
 
-        foreach (var data in JsonDaya)
+        foreach (var data in workJsonArray)
         {
             var dataSet = data as JsonObject;
 
-            var tmpData = new walletWork();
+            var walletWorkData = new walletWork();
 
-            tmpData.Time = dataSet.GetFloat("Time");
-            tmpData.walletNum = dataSet.GetInt("walletNum");
-            list.Add(tmpData);
+            walletWorkData.Time = dataSet.GetFloat("Time");
+            walletWorkData.walletNum = dataSet.GetInt("walletNum");
+            list.Add(walletWorkData);
         }
 
         WorkContentDataList = list;
