@@ -32,11 +32,11 @@ public class braleTecShareData : MonoBehaviour
     /// </summary>
     private static showInvitationData readUserData()
     {
-        showInvitationData nowInfo = new showInvitationData();
+        showInvitationData savedData = new showInvitationData();
 
         JsonObject dataConfig = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(dataUrl));
 
-        Dictionary<string, int> resList = new Dictionary<string, int>();
+        Dictionary<string, int> showList = new Dictionary<string, int>();
         if (dataConfig.ContainsKey("showList"))
         {
             JsonArray dataList = dataConfig.GetJsonArray("showList");
@@ -47,13 +47,13 @@ public class braleTecShareData : MonoBehaviour
                 string key = tempData.GetString("key");
                 int value = tempData.GetInt("Value");
 
-                resList.Add(key, value);
+                showList.Add(key, value);
             }
 
-            nowInfo.showList = resList;
+            savedData.showList = showList;
         }
 
-        return nowInfo;
+        return savedData;
     }
 
     /// <summary>
@@ -75,8 +75,7 @@ public class braleTecShareData : MonoBehaviour
 
         userDataJsonObject.Add("showList", dataListConfig);
 
-        string dataObject = userDataJsonObject.ToString();
-        PlayerPrefs.SetString(dataUrl, dataObject);
+        PlayerPrefs.SetString(dataUrl, userDataJsonObject.ToString());
     }
 
     public static void clearData()
