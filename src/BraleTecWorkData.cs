@@ -375,7 +375,7 @@ public class BraleTecWorkData : MonoBehaviour
     /// <summary>
     /// Reading an unknown id inserts a zero entry; this is not saved until the next writeUserData.
     /// </summary>
-    public static int GetMissonProgressList(int id)
+    public static int GetMissonProgress(int id)
     {
         if (!myWorkingData.MissonProgressList.ContainsKey(id))
         {

@@ -118,7 +118,7 @@ public class wk_MainWindow : MonoBehaviour
                 {
                     isMissonPass = true;
                 }
-                else if(BraleTecWorkData.GetMissonProgressList(i) >= Sy_WorkJsonData.WorkMissonDataList[i].maxTime)
+                else if(BraleTecWorkData.GetMissonProgress(i) >= Sy_WorkJsonData.WorkMissonDataList[i].maxTime)
                     {
                     isMissonPass = true;
                 }

@@ -56,7 +56,7 @@ public class wk_missonItem : MonoBehaviour {
         lbWalletNum.text = "+" + walletNum;
 
         
-        int progress = BraleTecWorkData.GetMissonProgressList(ID);
+        int progress = BraleTecWorkData.GetMissonProgress(ID);
         maxTime = Sy_WorkJsonData.WorkMissonDataList[ID].maxTime;
 
 

@@ -180,7 +180,7 @@ public class RedPackTests : GameTest
         float cash = float.Parse(Label(w, "lbCash").Replace("本次获得：", "").TrimEnd('元'));
         Assert.InRange(cash, 0.70f, 1.00f);
         Assert.Equal(cash, Amount(w, "lbDoubleCash"));
-        Assert.Equal((1, 1, ""), (Today("tiaozhan"), BraleTecWorkData.GetMissonProgressList(3), braleTecCommonData.gameType));
+        Assert.Equal((1, 1, ""), (Today("tiaozhan"), BraleTecWorkData.GetMissonProgress(3), braleTecCommonData.gameType));
         Assert.False(win.btnClose.activeSelf);
         Engine.StepSeconds(3);
         Assert.True(win.btnClose.activeSelf);
@@ -400,7 +400,7 @@ public class RedPackTests : GameTest
         Assert.False(g.maskBG.activeSelf);
         Assert.True(Engine.StepUntil(() => !g.gameObject.activeSelf, 8));
         Assert.Equal("还差一点,下次继续努力", LastNews());
-        Assert.Equal((1, 1, 0), (Today("fuli"), BraleTecWorkData.GetMissonProgressList(4), Lives));
+        Assert.Equal((1, 1, 0), (Today("fuli"), BraleTecWorkData.GetMissonProgress(4), Lives));
         Assert.False(UIUserInfo._ins.rewardClick_RedPoint.activeSelf);
 
         g.gameObject.SetActive(true);

@@ -92,7 +92,7 @@ public class WorkTests : GameTest
         Engine.StepSeconds(3.5f);
         Main.VideoMoney();
         Engine.StepSeconds(3.5f);
-        Assert.Equal(1, BraleTecWorkData.GetMissonProgressList(1));
+        Assert.Equal(1, BraleTecWorkData.GetMissonProgress(1));
 
         ComeBack(3600, 1);
         Assert.Equal("1级", Main.lbLevel.text);
@@ -133,7 +133,7 @@ public class WorkTests : GameTest
         Assert.True(Engine.StepUntil(() => Mgr != mgr));
         Assert.InRange(BraleTecWorkData.workWaitTime, 289, 290.1f);
         Assert.InRange(BraleTecWorkData.OnlineTime, 10, 11);
-        Assert.Equal(1, BraleTecWorkData.GetMissonProgressList(3));
+        Assert.Equal(1, BraleTecWorkData.GetMissonProgress(3));
     }
 
     [Fact]
@@ -173,7 +173,7 @@ public class WorkTests : GameTest
         Assert.Equal("1级", Main.lbLevel.text);
         Assert.Equal("钱包:" + (n + 1500) + "/2500", Main.lbExp.text);
         Assert.Equal("今日剩余9次", Main.lbVideoTime.text);
-        Assert.Equal(1, BraleTecWorkData.GetMissonProgressList(1));
+        Assert.Equal(1, BraleTecWorkData.GetMissonProgress(1));
 
         Main.GotoWorking();
         Main.GotoMisson();
@@ -243,7 +243,7 @@ public class WorkTests : GameTest
         Assert.False(Mgr.WorkingWindow.activeSelf);
         Assert.Equal("+300", GetMoney.lbGetWallet.text);
         Assert.Equal("1500", GetMoney.lbGetDoubleWallet.text);
-        Assert.Equal(1, BraleTecWorkData.GetMissonProgressList(2));
+        Assert.Equal(1, BraleTecWorkData.GetMissonProgress(2));
 
         GetMoney.GetDouble();
         Engine.StepSeconds(3.5f);
