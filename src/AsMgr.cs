@@ -123,7 +123,7 @@ public class AsMgr : MonoBehaviour
         callAs("shareToWx", braleTecData.myUserInfo().inviteCode);
     }
 
-    //分享到微信好友成功的回调
+    //把内导游戏的下载数据交给平台
     public void gamePush(string data)
     {
         callAs("gamePush", data);

@@ -318,7 +318,7 @@ public class braleTecData : MonoBehaviour {
         writeUserData();
     }
     /// <summary>
-    /// 获取广告播放次数
+    /// 获取红包领取进度
     /// </summary>
     public static int getMissonSpeed()
     {
